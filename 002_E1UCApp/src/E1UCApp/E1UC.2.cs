@@ -674,6 +674,19 @@ namespace E1UCApp
             Thread checkFifo = new Thread(() => { checkFIFO(HandleControl[0], HandleData); }) { Name = "Check Fifo", Priority = ThreadPriority.Normal };      // Thread that checks Fifo count
             checkFifo.Start();
         }
+        /// <summary>
+        /// Capture thread bodies: writeFile returns once rCaptureStop is called, from the Stop
+        /// button or from timerCapture at zero.
+        /// </summary>
+        private void writeFileContinuousThread()
+        {
+            writeFileToLengthThread();
+        }
+        private void writeFileToLengthThread()
+        {
+            bool readyFlag = false;
+            myAPI.writeFile(HandleControl[0], HandleData, tbCaptureFile.Text, returnMaskStreamByte(), ref readyFlag, allports);
+        }
         private bool checkSpace(TimeSpan recordLength, String filePath)
         {
             int portsSelected = 0;

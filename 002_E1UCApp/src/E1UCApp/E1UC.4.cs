@@ -811,7 +811,7 @@ namespace E1UCApp
                             // 171 is the fixed left pixel of the track. Example: a 400 px span,
                             // 1000 pages, start page 0 and count 250 give 171 + 400 × 0.25 = 271.
                             pbReplayCurrentPos.Left = 171 + (int)(((double)(fileEnd - fileBegin) / (double)(FileOne.totalBytes / FileDetails.bufferLength)) * ((double)(FileOne.ReturnBeginningByte() / FileDetails.bufferLength) + count));
-                            tbReplayCurrentPos.Text = FileDetails.Duration(tmp, streams).ToString();
+                            tbReplayCurrentPos.Text = FileDetails.Duration((long)(tmp * FileOne.totalBytes), streams).ToString();
                         };
                     // Invoke on the UI thread runs the delegate at once. The caller already runs
                     // this method through Invoke.
@@ -824,7 +824,7 @@ namespace E1UCApp
                     if (doCounter2 == null) doCounter2 = delegate
                     {
                         pbReplayCurrentPos.Left = 171 + (int)(((double)(fileEnd - fileBegin) / (double)(FileOne.totalBytes / FileDetails.bufferLength)) * ((double)(FileOne.ReturnBeginningByte() / FileDetails.bufferLength) + count));
-                        tbReplayCurrentPos.Text = FileDetails.Duration(tmp, streams).ToString();
+                        tbReplayCurrentPos.Text = FileDetails.Duration((long)(tmp * FileOne.totalBytes), streams).ToString();
                     };
                     this.Invoke(doCounter2);
                 }

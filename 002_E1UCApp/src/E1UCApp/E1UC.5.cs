@@ -136,7 +136,7 @@ namespace E1UCApp
         }
         //dataobject update function, this function, when it recieves notification that the datastream has been changed
         //will update the values of the property saved in memory and the text box on the app
-        private void da_Updated(object sender, DataMethods.DataObjectEventArgs e)
+        private void da_Updated(object sender, DataObjectEventArgs e)
         {
             Type t = e.Obj.GetType();
             Type tByte = numberStreamsReplay.GetType();

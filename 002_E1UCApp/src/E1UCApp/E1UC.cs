@@ -79,27 +79,6 @@ namespace E1UCApp
         
         //Replay progress bar structures
         #region CLASS FEATURES FOR TRACKING REPLAY FILE PROGRESS BAR WITH READ SIZE AND STREAM SIZES
-        class FileDetails
-        {
-            public byte streamNumber { set; get; }
-            public string fileName { set; get; }
-            public readonly long fileSize;
-            public long readSize { set; get; }
-            public double streamRate { set; get; }
-            /// <summary>
-            /// If the path does not exist, the constructor returns early, leaving fileName null and
-            /// fileSize 0; the caller has to check for this.
-            /// </summary>
-            public FileDetails(string path, byte streamName)
-            {
-                FileInfo tempfile = new FileInfo(path);
-                if (!System.IO.File.Exists(path)) return;
-                fileName = tempfile.FullName;
-                streamNumber = streamName;
-                readSize = 0;
-                fileSize = tempfile.Length;
-            }
-        }
         FileDetails FileOne;
         FileDetails FileTwo;
         FileDetails FileThree;
