@@ -190,12 +190,15 @@ public class FileLog : Log
 		{
 			// Use a file stream to open the file
 			LogFile = new FileStream(_FileLocation + _FileName, FileMode.OpenOrCreate, FileAccess.ReadWrite);
-			// Add Permissions to file.
-			FileSecurity fSecure = LogFile.GetAccessControl();
-			// Every call adds a full-control rule for the local Users group to the log file.
-			FileSystemAccessRule rule = new FileSystemAccessRule(new NTAccount("BUILTIN\\Users"), FileSystemRights.FullControl, AccessControlType.Allow);
-			fSecure.AddAccessRule(rule);
-			File.SetAccessControl(_FileLocation + _FileName, fSecure);
+			// Add Permissions to file (Windows only).
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+			{
+				FileSecurity fSecure = LogFile.GetAccessControl();
+				// Every call adds a full-control rule for the local Users group to the log file.
+				FileSystemAccessRule rule = new FileSystemAccessRule(new NTAccount("BUILTIN\\Users"), FileSystemRights.FullControl, AccessControlType.Allow);
+				fSecure.AddAccessRule(rule);
+				File.SetAccessControl(_FileLocation + _FileName, fSecure);
+			}
 
 			// Hook a stream writer to the file stream so that we can
 			// append some info to it

@@ -402,12 +402,12 @@ namespace E1UCApp
             myLog.FileLocation = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + @"\Log";
             myLog.FileName = "eventLog.txt";
 
-            // Rights are granted only when the Log folder already exists; nothing in this
-            // constructor creates it. BUILTIN\Users gets read, write and append access that flows
+            // Rights are granted only when the Log folder already exists (the build creates it),
+            // and only on Windows. BUILTIN\Users gets read, write and append access that flows
             // down to child folders and files, so a standard user can write the event log and the
             // settings file.
             DirectoryInfo dInfo = new DirectoryInfo(myLog.FileLocation );
-            if (dInfo.Exists )
+            if (dInfo.Exists && Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 DirectorySecurity dSecurity = dInfo.GetAccessControl();
                 FileSystemAccessRule rule = new FileSystemAccessRule(

@@ -60,6 +60,8 @@ namespace E1UCApp
         public GroomSetup()
         {
             InitializeComponent();
+            myLog.FileLocation = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location.ToString()) + @"\Log";
+            myLog.FileName = "eventLog.txt";
         }
 
         /// <summary>

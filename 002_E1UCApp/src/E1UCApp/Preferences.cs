@@ -303,6 +303,8 @@ namespace E1UCApp
         public Preferences()
         {
             InitializeComponent();
+            myLog.FileLocation = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + @"\Log";
+            myLog.FileName = "eventLog.txt";
         }
 
         // Receive the current settings.
@@ -403,9 +405,9 @@ namespace E1UCApp
             xdoc.XmlResolver = null;
             myLog.RecordMessage("Updating XML File", Log.MessageType.Informational);
 
-            // The file sits beside the executing assembly; Load throws if it is missing or not
+            // The file sits in Log beside the executing assembly; Load throws if it is missing or not
             // well-formed.
-            xdoc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\applicationsettings.xml");
+            xdoc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\Log\\applicationsettings.xml");
             XmlNode root = xdoc.DocumentElement;
             // Expected shape is root, then one element per device holding SerialNumber, Colours,
             // PortNames and Lowtide, in that order.
@@ -499,7 +501,7 @@ namespace E1UCApp
                     }
                 }
             }
-            xdoc.Save(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\applicationsettings.xml");
+            xdoc.Save(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\Log\\applicationsettings.xml");
             myLog.RecordMessage("Success", Log.MessageType.Informational);
         }
         // Close the Preferences form.
