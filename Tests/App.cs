@@ -9,6 +9,12 @@ using E1UCApp;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    sealed class ModuleInitializerAttribute : Attribute { }
+}
+
 namespace E1UC.Tests
 {
     /// <summary>
@@ -19,14 +25,23 @@ namespace E1UC.Tests
     {
         public static readonly List<string> Messages = new List<string>();
         public static DialogResult Answer = DialogResult.OK;
+        /// <summary>The file the next file dialog answers with.</summary>
         public static string NextFile;
+        /// <summary>Acts on each of the program's own modal dialogs (Preferences, StreamSettings).</summary>
+        public static Action<Form> OnDialog;
+        static readonly HashSet<Form> seen = new HashSet<Form>();
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
         public static string Dir => Path.GetDirectoryName(typeof(E1UCApp.E1UC).Assembly.Location);
 
-        static App()
+        /// <summary>
+        /// Before the first call into the board stand-in: two boards, each its own system, and the
+        /// Log folder that the build puts beside E1UCApp.exe (the tests run the exe from here).
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Init()
         {
-            // The build puts Log/ beside E1UCApp.exe; the tests run the exe from their own folder.
+            Environment.SetEnvironmentVariable("E1UC_BOARDS", "2");
             Directory.CreateDirectory(Path.Combine(Dir, "Log"));
         }
 
@@ -57,11 +72,14 @@ namespace E1UC.Tests
                     Messages.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
                     f.DialogResult = Answer;
                 }
-                else if (type == "FileDialogForm")
+                else if (type == "DialogForm")
                 {
-                    Console.WriteLine("FDF fields: " + string.Join(",", f.GetType().GetFields(Any).Select(x => x.Name + ":" + x.FieldType.Name)));
-                    f.DialogResult = DialogResult.Cancel;
+                    ((FileDialog)typeof(Form).Assembly.GetType("System.Windows.Forms.CommonDialog+DialogForm")
+                        .GetField("owner", Any).GetValue(f)).FileName = NextFile;
+                    f.DialogResult = NextFile == null ? DialogResult.Cancel : DialogResult.OK;
                 }
+                else if (f.Modal && f.GetType().Namespace == "E1UCApp" && seen.Add(f))
+                    OnDialog?.Invoke(f);
             }
         }
 
@@ -70,6 +88,35 @@ namespace E1UC.Tests
             var end = DateTime.Now.AddMilliseconds(ms);
             while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
         }
+
+        public static bool WaitFor(Func<bool> done, int ms)
+        {
+            var end = DateTime.Now.AddMilliseconds(ms);
+            while (!done() && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(20); }
+            return done();
+        }
+
+        /// <summary>Tags every picture the program takes from its resources with its name.</summary>
+        public static void TagImages()
+        {
+            var res = typeof(E1UCApp.E1UC).Assembly.GetType("E1UCApp.Properties.Resources");
+            res.GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Tagging(res.Assembly));
+        }
+
+        class Tagging : System.Resources.ResourceManager
+        {
+            public Tagging(Assembly a) : base("E1UCApp.Properties.Resources", a) { }
+            public override object GetObject(string name, System.Globalization.CultureInfo culture)
+            {
+                object o = base.GetObject(name, culture);
+                if (o is System.Drawing.Image image) image.Tag = name;
+                return o;
+            }
+        }
+
+        public static string Tag(PictureBox box) => box.Image?.Tag as string;
+
+        public static T Open<T>() where T : Form => Application.OpenForms.OfType<T>().Last();
 
         public static E1UCApp.E1UC Start()
         {

@@ -221,10 +221,10 @@ namespace E1UC_DLL
             DateTime time = System.DateTime.Now;
             long lfile = time.ToFileTimeUtc();
 
-            // Slot layout from hdrpos: +0 stream id, +1 status bits, +2 framing, +3 start time (8
-            // bytes), +11 data start offset (8 bytes).
+            // Slot layout from hdrpos, as FileDetails reads it: +0 stream id (2 bytes), +2 status
+            // bits, +3 framing, +4 start time (8 bytes), +12 data start offset (8 bytes).
             bw.Seek(hdrpos, SeekOrigin.Begin);
-            bw.Write((byte)struct_Status.E1Stream);
+            bw.Write(struct_Status.E1Stream);
             #region Status Byte Strings
             /* Stream Status byte
              * Bit0 = If the stream was turned on 1, off 0

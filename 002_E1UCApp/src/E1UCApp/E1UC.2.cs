@@ -263,13 +263,12 @@ namespace E1UCApp
         private void comboxDeviceList_SelectedIndexChanged(object sender, EventArgs e)
         {
             uint status = 9999;
-            // SelectedValue can be null while the list is being bound or cleared. Returning here
-            // avoids casting null to uint.
-            if (comboxDeviceList.SelectedValue == null) return;
+            // Nothing is selected while the list is being filled or cleared.
+            if (comboxDeviceList.SelectedIndex < 0) return;
 
-            // Opens a new control handle for the chosen device. Later grooming and switching calls
-            // go through this handle.
-            HandleControl = myAPI.openE1UCSystem_ControlPorts((uint)comboxDeviceList.SelectedValue, ref status);
+            // Opens a new control handle for the chosen device, listed in the order of myAPI.E1UC.
+            // Later grooming and switching calls go through this handle.
+            HandleControl = myAPI.openE1UCSystem_ControlPorts((uint)comboxDeviceList.SelectedIndex, ref status);
         }
 
         /// <summary>

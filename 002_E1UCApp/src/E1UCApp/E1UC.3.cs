@@ -684,11 +684,11 @@ namespace E1UCApp
                                 if (progressInvoker == null)
                                     progressInvoker = new System.Windows.Forms.MethodInvoker(delegate
                                     {
-                                        ;
+                                        moveCounter(pageCount, false, FileOne.totalStreams);
                                     });
 
-                                // Invoke blocks until the UI thread runs the empty delegate; if
-                                // the form is gone Invoke throws and the process exits.
+                                // Invoke blocks until the UI thread has moved the progress marker;
+                                // if the form is gone Invoke throws and the process exits.
                                 this.Invoke(progressInvoker);
 
 
@@ -895,7 +895,7 @@ namespace E1UCApp
                                 if (progressInvoker == null)
                                     progressInvoker = new System.Windows.Forms.MethodInvoker(delegate
                                     {
-                                        ;
+                                        moveCounter(pageCount, true, 1);
                                     });
                                 this.Invoke(progressInvoker);
                             }

@@ -452,12 +452,12 @@ namespace E1UCApp
             }
             else myLog.RecordMessage("createListEventSuccess", FileLog.MessageType.Informational);
             ConvertToHex myHexConverter = new ConvertToHex();
-            // The serial number is read from device 0 only, and that same string is added once for
-            // every device found.
+            // Each system found is listed by its own serial number; the settings are read for
+            // device 0's.
             string myHexSerial = myHexConverter.Convert(myAPI.E1UC[0].SerialNumber);
             for (int i = 0; i < myAPI.E1UC.Count; i++)
             {
-                comboxDeviceList.Items.Add(myHexSerial);
+                comboxDeviceList.Items.Add(myHexConverter.Convert(myAPI.E1UC[i].SerialNumber));
             }
             // Selecting index 0 matches the handles opened below, which are all taken from device
             // 0.
