@@ -72,11 +72,12 @@ namespace E1UC.Tests
                     Messages.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
                     f.DialogResult = Answer;
                 }
-                else if (type == "DialogForm")
+                else if (type == "DialogForm" && seen.Add(f))
                 {
-                    ((FileDialog)typeof(Form).Assembly.GetType("System.Windows.Forms.CommonDialog+DialogForm")
-                        .GetField("owner", Any).GetValue(f)).FileName = NextFile;
-                    f.DialogResult = NextFile == null ? DialogResult.Cancel : DialogResult.OK;
+                    // A file dialog: type the file's name and press Open or Save, or Cancel.
+                    var dialog = f.GetType().GetField("owner", Any).GetValue(f);
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = NextFile;
+                    ((Button)typeof(FileDialog).GetField(NextFile == null ? "cancelButton" : "openSaveButton", Any).GetValue(dialog)).PerformClick();
                 }
                 else if (f.Modal && f.GetType().Namespace == "E1UCApp" && seen.Add(f))
                     OnDialog?.Invoke(f);
@@ -88,6 +89,9 @@ namespace E1UC.Tests
             var end = DateTime.Now.AddMilliseconds(ms);
             while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
         }
+
+        /// <summary>A new file name in the temp folder (no file is made).</summary>
+        public static string TempFile(string extension) => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + extension);
 
         public static bool WaitFor(Func<bool> done, int ms)
         {

@@ -51,6 +51,17 @@ namespace E1UC.Tests
             return fifo.S2CFifoReset && fifo.C2SFifoReset && !fifo.FifoS2CDir;
         }
 
+        /// <summary>The matrix source of one output.</summary>
+        public int Source(byte output)
+        {
+            var route = new E1UC_API.MATRIX_BUF { StreamDestinationE1 = output };
+            Api.getE1UCMatrixStatus(Control, ref route);
+            return route.OutputDestinationEmpty ? -1 : route.StreamSourceE1;
+        }
+
+        public void Route(byte output, byte source) =>
+            Api.setE1UCMatrixControl(Control, new E1UC_API.MATRIX_BUF { StreamDestinationE1 = output, StreamSourceE1 = source });
+
         static void Assert(bool ok, string what)
         {
             if (!ok) throw new Exception(what + " failed");

@@ -55,17 +55,9 @@ namespace E1UC.Tests
                 App.Call(form, "btnSwitchingApply_Click", null, EventArgs.Empty);
                 App.Stop(form);
             });
-            Assert.Equal(3, Source(new Board(1), 0));
-            Assert.Equal(0, Source(new Board(0), 0));
-            var second = new Board(1);
-            second.Api.setE1UCMatrixControl(second.Control, new E1UC_API.MATRIX_BUF { StreamDestinationE1 = 0, StreamSourceE1 = 0 });
-        }
-
-        static int Source(Board board, byte output)
-        {
-            var route = new E1UC_API.MATRIX_BUF { StreamDestinationE1 = output };
-            board.Api.getE1UCMatrixStatus(board.Control, ref route);
-            return route.StreamSourceE1;
+            Assert.Equal(3, new Board(1).Source(0));
+            Assert.Equal(0, new Board(0).Source(0));
+            new Board(1).Route(0, 0);
         }
 
         [Fact]

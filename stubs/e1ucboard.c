@@ -118,7 +118,7 @@ static void reg_read(board_t *b, int k, unsigned a, uint8_t *o)
     else if (a == 3) put32(o, (uint32_t)(serial(k) >> 32));
     else if (a == 4) {
         lowtide_update(b);
-        o[0] = ((int64_t)(now() * 2) & 1) ? 0x80 : 0;      /* heartbeat, about 1 Hz */
+        o[0] = ((int64_t)(now() / 0.6) & 1) ? 0x80 : 0;    /* heartbeat, about 1 Hz */
         o[1] = 0x04;                                        /* stand-alone, address 0 */
         o[2] = b->b2 & 0xFA;
         if (c2s_ready(b) >= (uint64_t)BOUND * b->ns && b->c2s_on && b->ns) o[2] |= 0x04;
