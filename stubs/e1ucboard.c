@@ -23,6 +23,7 @@ typedef struct {
     uint64_t c2s_next, s2c_written, cyc[4]; /* records */
     uint8_t ring[4][RING][32];
     int ring_count[4], ring_head[4];
+    uint64_t session, ring_session[4];  /* a stream's ring restarts with each replay into it */
     uint32_t rd_timeout, latency;
 } board_t;
 
@@ -104,6 +105,7 @@ static void update_state(board_t *b)
 {
     int ns = 0, s2c = (b->b2 & 0x40) && !(b->b3 & 0x01), c2s = !(b->b2 & 0x40) && !(b->b3 & 0x10);
     for (int s = 0; s < 4; s++) ns += (b->stream[s] & 0x10) != 0;
+    if (s2c && !b->s2c_on) b->session++;
     if (s2c && (!b->s2c_on || ns != b->ns)) { b->s2c_t0 = now(); b->s2c_written = 0; }
     if (c2s && (!b->c2s_on || ns != b->ns)) { b->c2s_t0 = now(); b->c2s_next = 0; }
     b->s2c_on = s2c; b->c2s_on = c2s; b->ns = ns;
@@ -265,6 +267,10 @@ uint32_t FT_Write(void *h, uint8_t *buf, uint32_t n, uint32_t *written)
         for (uint32_t i = 0; i + 40 <= n; i += 40) {
             uint8_t *r = buf + i, s = r[7] & 0x0F;
             if (memcmp(r, sync, 7) || s > 3) continue;
+            if (b->ring_session[s] != b->session) {
+                b->ring_session[s] = b->session;
+                b->ring_count[s] = b->ring_head[s] = 0;
+            }
             memcpy(b->ring[s][b->ring_head[s]], r + 8, 32);
             b->ring_head[s] = (b->ring_head[s] + 1) % RING;
             if (b->ring_count[s] < RING) b->ring_count[s]++;
