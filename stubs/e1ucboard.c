@@ -123,7 +123,7 @@ static void reg_read(board_t *b, int k, unsigned a, uint8_t *o)
         o[0] = ((int64_t)(now() / 0.6) & 1) ? 0x80 : 0;    /* heartbeat, about 1 Hz */
         o[1] = 0x04;                                        /* stand-alone, address 0 */
         o[2] = b->b2 & 0xFA;
-        if (c2s_ready(b) >= (uint64_t)BOUND * b->ns && b->c2s_on && b->ns) o[2] |= 0x04;
+        if (b->ns && c2s_ready(b) >= (uint64_t)BOUND * b->ns) o[2] |= 0x04;   /* C2S full */
         if (!b->s2c_on || fill(b) <= 0) o[2] |= 0x01;
         o[3] = b->b3;
     }
