@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using E1UC_DLL;
@@ -19,12 +20,18 @@ namespace E1UC.Tests
 
         static int Logged(string line) => LogText.Split('\n').Count(l => l.Contains("," + line + ","));
 
-        /// <summary>True once the capture has closed its file and completed the header.</summary>
-        static bool Closed(string file)
+        /// <summary>
+        /// Counts the captures that have ended, without opening a file a capture still writes: the
+        /// library prints "End Capture" once the file is closed and its header written.
+        /// </summary>
+        class Output : TextWriter
         {
-            try { return (File.ReadAllBytes(file)[42] & 0x10) == 0; }
-            catch (IOException) { return false; }
+            public static int Ended;
+            public override Encoding Encoding => Encoding.UTF8;
+            public override void WriteLine(string line) { if (line == "End Capture") Interlocked.Increment(ref Ended); }
         }
+
+        static CaptureReplayTests() => Console.SetOut(new Output());
 
         static List<byte[]> Records(byte[] data, int from) =>
             Enumerable.Range(0, (data.Length - from) / 40).Select(i => data.Skip(from + i * 40).Take(40).ToArray()).ToList();
@@ -58,18 +65,20 @@ namespace E1UC.Tests
                 Assert.False(App.Get<CheckBox>(form, "cbCapturePort3").Checked);
                 App.Get<TextBox>(form, "tbCaptureFile").Text = timed;
                 App.Get<MaskedTextBox>(form, "masktbCapture").Text = "00:00:00:03";
+                int ended = Output.Ended;
                 App.Call(form, "btnBeingCapture_Click", null, EventArgs.Empty);
-                Assert.True(App.WaitFor(() => Closed(timed), 10000));
+                Assert.True(App.WaitFor(() => Output.Ended > ended, 10000));
                 Assert.Equal("00:00:00", App.Get<TextBox>(form, "tbdisplaydifference").Text);
                 Assert.Equal("00:00:03", App.Get<TextBox>(form, "tbCaptureTimeElapsed").Text);
 
                 App.Get<RadioButton>(form, "rbRecCont").Checked = true;
                 App.Get<TextBox>(form, "tbCaptureFile").Text = continuous;
+                ended = Output.Ended;
                 App.Call(form, "btnBeingCapture_Click", null, EventArgs.Empty);
                 App.Pump(1000);
-                Assert.False(Closed(continuous));
+                Assert.Equal(ended, Output.Ended);
                 App.Call(form, "btnStopCapture_Click", null, EventArgs.Empty);
-                Assert.True(App.WaitFor(() => Closed(continuous), 5000));
+                Assert.True(App.WaitFor(() => Output.Ended > ended, 5000));
                 App.Stop(form);
             });
             byte[] data = File.ReadAllBytes(timed);

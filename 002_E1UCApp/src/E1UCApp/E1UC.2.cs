@@ -636,11 +636,11 @@ namespace E1UCApp
             bool readyFlag = false;
             progbCapture.Style = ProgressBarStyle.Blocks;
             Byte MASK_STREAM = returnMaskStreamByte();
-            Thread captureFile = new Thread(writeFileContinuousThread) { Priority = ThreadPriority.AboveNormal };                                                    // Thread that writes the file
+            Thread captureFile = new Thread(() => writeFileContinuousThread(ref readyFlag)) { Priority = ThreadPriority.AboveNormal };                                                    // Thread that writes the file
             captureFile.Start();
             timerCapture.Start();
             bCheckFIFO = true;
-            Thread checkFifo = new Thread(() => { checkFIFO(HandleControl[0], HandleData); }) { Priority = ThreadPriority.Normal };      // Thread that checks Fifo count
+            Thread checkFifo = new Thread(() => { while (!readyFlag && bCheckFIFO) Thread.Sleep(10); if (readyFlag) checkFIFO(HandleControl[0], HandleData); }) { Priority = ThreadPriority.Normal };      // Thread that checks Fifo count
             checkFifo.Start();      
         }
         private void writeFileToLength()
@@ -666,24 +666,24 @@ namespace E1UCApp
             Byte MASK_STREAM = returnMaskStreamByte();
             // Writing runs on its own above-normal-priority thread so the UI stays responsive. A
             // second thread watches the FIFO count while bCheckFIFO is true.
-            Thread captureFile = new Thread(writeFileToLengthThread) { Name = "File Write", Priority = ThreadPriority.AboveNormal };                                                    // Thread that writes the file
+            Thread captureFile = new Thread(() => writeFileToLengthThread(ref readyFlag)) { Name = "File Write", Priority = ThreadPriority.AboveNormal };                                                    // Thread that writes the file
             captureFile.Start();
             timerCapture.Start();
             bCheckFIFO = true;
-            Thread checkFifo = new Thread(() => { checkFIFO(HandleControl[0], HandleData); }) { Name = "Check Fifo", Priority = ThreadPriority.Normal };      // Thread that checks Fifo count
+            Thread checkFifo = new Thread(() => { while (!readyFlag && bCheckFIFO) Thread.Sleep(10); if (readyFlag) checkFIFO(HandleControl[0], HandleData); }) { Name = "Check Fifo", Priority = ThreadPriority.Normal };      // Thread that checks Fifo count
             checkFifo.Start();
         }
         /// <summary>
-        /// Capture thread bodies: writeFile returns once rCaptureStop is called, from the Stop
-        /// button or from timerCapture at zero.
+        /// Capture thread bodies: writeFile sets readyFlag once the transfer runs (the FIFO check
+        /// waits for it) and returns once rCaptureStop is called, from the Stop button or from
+        /// timerCapture at zero.
         /// </summary>
-        private void writeFileContinuousThread()
+        private void writeFileContinuousThread(ref bool readyFlag)
         {
-            writeFileToLengthThread();
+            writeFileToLengthThread(ref readyFlag);
         }
-        private void writeFileToLengthThread()
+        private void writeFileToLengthThread(ref bool readyFlag)
         {
-            bool readyFlag = false;
             myAPI.writeFile(HandleControl[0], HandleData, tbCaptureFile.Text, returnMaskStreamByte(), ref readyFlag, allports);
         }
         private bool checkSpace(TimeSpan recordLength, String filePath)
