@@ -87,6 +87,8 @@ namespace E1UC.Tests
             Assert.InRange(records.Count / 2 / 8000.0, 2.5, 4.5);
             Assert.All(records.Select((r, i) => (r, i)), x => Assert.Equal(Board.Record(x.i % 2, x.r.Skip(8).ToArray()), x.r));
             Assert.True(new FileInfo(continuous).Length > 200);
+            // writeHdrStop clears bit 4 of each stream's status byte once the capture has ended.
+            Assert.All(new[] { timed, continuous }, f => Assert.Equal(0, File.ReadAllBytes(f)[42] & 0x10));
         }
 
         [Fact]
