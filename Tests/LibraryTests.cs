@@ -52,6 +52,15 @@ namespace E1UC.Tests
             Assert.Equal(E1UC_API.ERRORS.NOT_ENOUGH_BOARD, board.Api.getE1UCMatrixStatus(board.Control, ref beyond));
             var status = new E1UC_API.STREAM_STATUS();
             Assert.Equal(E1UC_API.ERRORS.INDEX_STREAM_OUT_OF_RANGE, board.Api.getE1UCStreamStatus(board.Control, 16, ref status));
+
+            // With the FIFO underrun and overrun flags cleared, the signal status shows no FIFO error.
+            var fifo = new E1UC_API.USB_XFIFO();
+            board.Api.getE1UCXFifo(board.Control[0], ref fifo);
+            fifo.S2CFifoUnderRun = fifo.C2SFifoOverRun = false;
+            board.Api.setE1UCXFifo(board.Control[0], fifo);
+            var signal = new E1UC_API.SIG_STATUS();
+            Assert.Equal(0u, board.Api.getE1UCSignalStatus(board.Control, 0, ref signal));
+            Assert.False(signal.isFIFO_ERROR);
         }
 
         [Fact]

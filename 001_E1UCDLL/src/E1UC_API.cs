@@ -315,8 +315,7 @@ namespace E1UC_DLL
             #region ftdi_getDeviceInformation
                     /// <summary>
                     /// Fills the serial through D2XX and the name, channel and location through
-                    /// ftcspi. Only the second call's code is returned, so a failure of the first
-                    /// goes unreported.
+                    /// ftcspi. The second call is made only once the first has succeeded.
                     /// </summary>
                     public UInt32 ftdi_getDeviceInformation(UInt32 uiIndex, ref DEVICE_INFORMATIONS DevInfo)
                     {
@@ -350,9 +349,10 @@ namespace E1UC_DLL
                         DevInfo.byteName = new Byte[100];
                         DevInfo.byteChannel = new Byte[5];
 
-                        ReturnCode = SPI_GetHiSpeedDeviceNameLocIDChannel(uiIndex, DevInfo.byteName, 
-                            (UInt32)DevInfo.byteName.Length, ref DevInfo.uiLocID, DevInfo.byteChannel, 
-                            (UInt32)DevInfo.byteChannel.Length, ref DevInfo.uiType);
+                        if (ReturnCode == 0)
+                            ReturnCode = SPI_GetHiSpeedDeviceNameLocIDChannel(uiIndex, DevInfo.byteName, 
+                                (UInt32)DevInfo.byteName.Length, ref DevInfo.uiLocID, DevInfo.byteChannel, 
+                                (UInt32)DevInfo.byteChannel.Length, ref DevInfo.uiType);
 
                         DevInfo.uiDevIndex = uiIndex;
 

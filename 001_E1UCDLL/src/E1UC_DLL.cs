@@ -1255,7 +1255,7 @@ namespace E1UC_DLL
                     {
                         ErrorCode = Reg.getStatesCardControls(Handle, ref RegCardControls);
                     }
-                    if (ErrorCode != ERRORS.SUCCESS) return ErrorCode;
+                    if (ErrorCode != ERRORS.SUCCESS) { _MyFtdiDevice.ftdi_CloseDevice(Handle); return ErrorCode; }
                     #endregion
                     #region Get a serial number of BLC, each composant is reading to have a general descriptive serialnumber for the E1UC
                     byte[] OutSerialNumberHigh = new byte[4];
@@ -1263,14 +1263,14 @@ namespace E1UC_DLL
                     {
                         ErrorCode = Reg.getSerialNumberHigh(Handle, ref OutSerialNumberHigh);
                     }
-                    if (ErrorCode != ERRORS.SUCCESS) return ErrorCode;
+                    if (ErrorCode != ERRORS.SUCCESS) { _MyFtdiDevice.ftdi_CloseDevice(Handle); return ErrorCode; }
 
                     byte[] OutSerialNumberLow = new byte[4];
                     lock (CS_locker)
                     {
                         ErrorCode = Reg.getSerialNumberLow(Handle, ref OutSerialNumberLow);
                     }
-                    if (ErrorCode != ERRORS.SUCCESS) return ErrorCode;
+                    if (ErrorCode != ERRORS.SUCCESS) { _MyFtdiDevice.ftdi_CloseDevice(Handle); return ErrorCode; }
 
                     SystemUSB.SerialNumber = 0;
                     UInt32 VarTemp = 0;
@@ -1311,10 +1311,10 @@ namespace E1UC_DLL
                             SystemUSB.CARD.Add(ListCard[(int)i]);
                             SystemE1UC.Add(SystemUSB);
                         }
-                        else
+                        else if (SystemE1UC.Exists(s => s.SerialNumber == SystemUSB.SerialNumber))
                         {
-                            // The entry must already exist, created earlier by the card at address
-                            // 0 with the same serial.
+                            // The entry was created earlier by the card at address 0 with the same
+                            // serial; a card with no such entry joins no system.
                             SystemUSB.CARD.Add(ListCard[(int)i]);
                         }
                     }
@@ -1379,7 +1379,7 @@ namespace E1UC_DLL
         /// <summary>
         /// Opens every control port of one system. The handles come back in card-address order,
         /// which the stream routing depends on: streams 4n to 4n+3 use handle n. It returns null at
-        /// the first failure, and any handles opened before it stay open.
+        /// the first failure, after closing the handles opened before it.
         /// </summary>
         public IntPtr[] openE1UCSystem_ControlPorts(uint IndexSystem, ref uint CodeError)
         {
@@ -1398,7 +1398,11 @@ namespace E1UC_DLL
                     Device.uiClockDivisor = 0x00;
                     Device.uiDevIndex = E1UC[(int)IndexSystem].CARD[i].Control.DeviceIndex;
                     CodeError = _MyFtdiDevice.ftdi_OpenDevice(ref FtHandle[i], Device);
-                    if (CodeError != ERRORS.SUCCESS) return null;
+                    if (CodeError != ERRORS.SUCCESS)
+                    {
+                        while (i-- > 0) _MyFtdiDevice.ftdi_CloseDevice(FtHandle[i]);
+                        return null;
+                    }
                 }
             }
             return FtHandle;
@@ -1853,7 +1857,7 @@ namespace E1UC_DLL
         #region Read
         /// <summary>
         /// Reads the receive status and the card control register of the board that owns the
-        /// stream. Only the error code from the second read is checked.
+        /// stream. The card control register is read only once the receive status has been read.
         /// </summary>
         public UInt32 getE1UCSignalStatus(IntPtr[] Handle, UInt32 Stream, ref SIG_STATUS SignalStatus)
         {
@@ -1868,7 +1872,7 @@ namespace E1UC_DLL
                 lock (CS_locker)
                 {
                     CodeError = StreamRx.getRxStatus(Handle[0], ref RxController);
-                    CodeError = Reg.getStatesCardControls(Handle[0], ref DeviceRegister);
+                    if (CodeError == ERRORS.SUCCESS) CodeError = Reg.getStatesCardControls(Handle[0], ref DeviceRegister);
                 }
 			}
 			else if ((Stream >= (UInt32)0x00000004) & (Stream < (UInt32)0x00000008))
@@ -1877,7 +1881,7 @@ namespace E1UC_DLL
                 lock (CS_locker)
                 {
                     CodeError = StreamRx.getRxStatus(Handle[1], ref RxController);
-                    CodeError = Reg.getStatesCardControls(Handle[1], ref DeviceRegister);
+                    if (CodeError == ERRORS.SUCCESS) CodeError = Reg.getStatesCardControls(Handle[1], ref DeviceRegister);
                 }
 			}
 			else if ((Stream >= (UInt32)0x00000008) & (Stream < (UInt32)0x0000000C))
@@ -1886,7 +1890,7 @@ namespace E1UC_DLL
                 lock (CS_locker)
                 {
                     CodeError = StreamRx.getRxStatus(Handle[2], ref RxController);
-                    CodeError = Reg.getStatesCardControls(Handle[2], ref DeviceRegister);
+                    if (CodeError == ERRORS.SUCCESS) CodeError = Reg.getStatesCardControls(Handle[2], ref DeviceRegister);
                 }
 			}
 			else if ((Stream >= (UInt32)0x0000000C) & (Stream < (UInt32)0x00000010))
@@ -1895,7 +1899,7 @@ namespace E1UC_DLL
                 lock (CS_locker)
                 {
                     CodeError = StreamRx.getRxStatus(Handle[3], ref RxController);
-                    CodeError = Reg.getStatesCardControls(Handle[3], ref DeviceRegister);
+                    if (CodeError == ERRORS.SUCCESS) CodeError = Reg.getStatesCardControls(Handle[3], ref DeviceRegister);
                 }
 			}
 			else
@@ -1903,7 +1907,7 @@ namespace E1UC_DLL
 
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
-			SignalStatus.isFIFO_ERROR	= (!DeviceRegister.rw0c_S2CFifoUnderRun) | (!DeviceRegister.rw0c_C2SFifoOverRun);
+			SignalStatus.isFIFO_ERROR	= DeviceRegister.rw0c_S2CFifoUnderRun | DeviceRegister.rw0c_C2SFifoOverRun;
 			SignalStatus.isLOF			= RxController.ro_LOF;
 			SignalStatus.isLOS			= RxController.ro_LOS;
 			SignalStatus.isA1S			= RxController.ro_A1S;
@@ -2421,7 +2425,7 @@ namespace E1UC_DLL
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
             XilinxFifo.C2SFifoReset = true;
-            XilinxFifo.S2CFifoEmpty = true;
+            XilinxFifo.S2CFifoReset = true;
             lock (this)
             {
                 CodeError = setE1UCXFifo(c2sfHandleControl, XilinxFifo);
@@ -2526,9 +2530,9 @@ namespace E1UC_DLL
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
 
-                // The mask bit index is the absolute stream number k, so a board above address 0
-                // tests bits 4 and up.
-                if (((Mask_Streams & (1 << (int)k)) >> (int)k) == 1)
+                // The mask bit index is the stream's place on this board, k - cpt, so bit 0 is the
+                // board's first stream whatever its address.
+                if (((Mask_Streams & (1 << (int)(k - cpt))) >> (int)(k - cpt)) == 1)
                     StreamControls.rw_USBEnable      = true;
                 else
                     StreamControls.rw_USBEnable      = false;
@@ -2737,12 +2741,11 @@ namespace E1UC_DLL
             {
                 return ERRORS.INVALID_DATA_LENGTH;
             }
-            myFile.Write(tx_buffer, 0, tx_buffer.Length);
+            myFile.Write(tx_buffer, 0, (int)ulBytesRead);
             return ERRORS.SUCCESS;
         }
         /// <summary>
-        /// Hands back the whole 65280-byte buffer whatever the read length, so callers cannot tell
-        /// how many bytes are valid from the array alone.
+        /// Hands back the bytes read: fewer than 65280, or none, when the read times out.
         /// </summary>
         public UInt32 readStreamBuffer(IntPtr Handle, ref Byte[] Buffer)
         {
@@ -2758,6 +2761,7 @@ namespace E1UC_DLL
                 return ERRORS.INVALID_DATA_LENGTH;
             }
 
+            Array.Resize(ref tx_buffer, (int)ulBytesRead);
             Buffer = tx_buffer;
             return ERRORS.SUCCESS;
         }
@@ -2829,8 +2833,8 @@ namespace E1UC_DLL
 
         /// <summary>
         /// Worker body for replay. It skips a 200-byte header when the file is at least that long,
-        /// then queues the data in 65280-byte blocks until the file ends, bReading is cleared, or
-        /// queuing fails. Errors end the thread silently.
+        /// then queues the data in 65280-byte blocks (the last one as long as what is left) until
+        /// the file ends, bReading is cleared, or queuing fails. Errors end the thread silently.
         /// </summary>
         public void readFile(IntPtr rfHandleControl, IntPtr Handledata, String FileLocation)
         {
@@ -2863,6 +2867,8 @@ namespace E1UC_DLL
                         bytesRead = rdFile.Read(buffer, 0, frameBytes);
                         if (bytesRead == 0)
                             break;
+                        if (bytesRead < frameBytes)
+                            Array.Resize(ref buffer, bytesRead);
 
                         // Queue the data for play
                         ErrorCode = qData.EnqueueData(buffer);
@@ -2900,9 +2906,8 @@ namespace E1UC_DLL
         }
 
         /// <summary>
-        /// Capture loop. It runs until rCaptureStop clears bWriting and passes every 65280-byte
-        /// block to the queue. readFlag is set to true on every pass, and read errors are not
-        /// checked.
+        /// Capture loop. It runs until rCaptureStop clears bWriting and passes every block read to
+        /// the queue. readFlag is set to true on every pass; a failed read queues nothing.
         /// </summary>
         public void writeFile(IntPtr wfHandleControl, IntPtr HandleData, string FilePath, byte Stream_Sources,ref bool readFlag, PORT_STATUS allports)
         {
@@ -2918,8 +2923,8 @@ namespace E1UC_DLL
                 while (bWriting)
                 {
                     readFlag = true;
-                    e1ucAPI.readStreamBuffer(HandleData, ref rx_buffer);
-                    capData.EnqueueData(rx_buffer);
+                    if (e1ucAPI.readStreamBuffer(HandleData, ref rx_buffer) == ERRORS.SUCCESS)
+                        capData.EnqueueData(rx_buffer);
                 }
             }
             Console.WriteLine("End Capture");

@@ -37,7 +37,10 @@ namespace E1UC_DLL
 
         public void Clear()
         {
-            _tasks.Clear();
+            lock (_locker)
+            {
+                _tasks.Clear();
+            }
         }
 
         public void resetPageCount()
@@ -82,9 +85,9 @@ namespace E1UC_DLL
 
         public void Dispose()
         {
-            // The null sentinel goes through the same bounded path. Join then waits until every
-            // earlier buffer has been written, before the transfer is ended.
-            EnqueueData(null);
+            // The null sentinel goes through the same bounded path, again until it is queued. Join
+            // then waits until every earlier buffer has been written, before the transfer is ended.
+            while (EnqueueData(null) != 0) { }
             _sendData.Join();
             myAPI.EndDataTransfer((IntPtr)S2CHandleControl, HandleD);
             _ewh.Close();
@@ -96,7 +99,6 @@ namespace E1UC_DLL
         /// </summary>
         private void readWork()
         {
-            uint Len = 0xFF00;
             byte[] Buffer;
             do
             {
@@ -117,7 +119,7 @@ namespace E1UC_DLL
                 }
                 if (Buffer != null)
                 {
-                    myAPI.WriteStreamBuffer(HandleD, Buffer, Len);
+                    myAPI.WriteStreamBuffer(HandleD, Buffer, (uint)Buffer.Length);
                     _dwh.Set();
                 }
                 else

@@ -125,9 +125,9 @@ namespace E1UC_DLL
             IntPtr[] HandleE1UC = new IntPtr[4];
             E1UC_API.STREAM_STATUS SS = new E1UC_API.STREAM_STATUS();
             E1UC_API.DEV_FW DevFW = new E1UC_API.DEV_FW();
-            // A zero mask is treated as stream 1 only, so at least one slot is filled.
+            // A zero mask is treated as stream 1 only, so at least one slot is filled (and ended).
             if (StreamByte == 0)
-                StreamByte = 1;
+                StreamByte = recStreams = 1;
 
             #region Get APP Version
 
@@ -258,8 +258,8 @@ namespace E1UC_DLL
                 int hdrPos = 0;
                 BinaryReader binReader = new BinaryReader(wrStrm);
                 BinaryWriter binWriter = new BinaryWriter(wrStrm);
-                // Uses the caller's mask unchanged, so the slots completed here match the streams
-                // requested in the constructor.
+                // Uses the mask as writeHdrStart took it, so the slots completed here are the slots
+                // it started.
                 if ((recStreams & 0x1) != 0)
                 {
                     hdrPos = 40; // Stream 1  position within header
