@@ -36,12 +36,12 @@ namespace E1UC.Tests
         static List<byte[]> Records(byte[] data, int from) =>
             Enumerable.Range(0, (data.Length - from) / 40).Select(i => data.Skip(from + i * 40).Take(40).ToArray()).ToList();
 
-        /// <summary>Captures streams 1 and 2 through the library for about a second.</summary>
-        static string CaptureFile(Board board)
+        /// <summary>Captures the masked streams (1 and 2 unless told) through the library for about a second.</summary>
+        static string CaptureFile(Board board, byte mask = 0x03)
         {
             string file = App.TempFile(".1UC");
             bool ready = false;
-            var capture = new Thread(() => board.Api.writeFile(board.Control[0], board.Data, file, 0x03, ref ready, new E1UC_API.PORT_STATUS()));
+            var capture = new Thread(() => board.Api.writeFile(board.Control[0], board.Data, file, mask, ref ready, new E1UC_API.PORT_STATUS()));
             capture.Start();
             Thread.Sleep(1200);
             board.Api.rCaptureStop();
@@ -63,8 +63,18 @@ namespace E1UC.Tests
                 App.Get<CheckBox>(form, "cbCapturePort2").Checked = true;
                 App.Get<CheckBox>(form, "cbCapturePort3").Checked = true;
                 Assert.False(App.Get<CheckBox>(form, "cbCapturePort3").Checked);
-                App.Get<TextBox>(form, "tbCaptureFile").Text = timed;
                 App.Get<MaskedTextBox>(form, "masktbCapture").Text = "00:00:00:03";
+                // Cancelling the file dialog keeps the path; with no path, Begin only warns.
+                App.Get<TextBox>(form, "tbCaptureFile").Text = timed;
+                App.NextFile = null;
+                App.Call(form, "btnCaptureBrowseFile_Click", null, EventArgs.Empty);
+                Assert.Equal(timed, App.Get<TextBox>(form, "tbCaptureFile").Text);
+                App.Get<TextBox>(form, "tbCaptureFile").Text = "";
+                App.Messages.Clear();
+                App.Call(form, "btnBeingCapture_Click", null, EventArgs.Empty);
+                App.Pump(300);
+                Assert.Equal("Please choose a file to capture to", Assert.Single(App.Messages));
+                App.Get<TextBox>(form, "tbCaptureFile").Text = timed;
                 int ended = Output.Ended;
                 App.Call(form, "btnBeingCapture_Click", null, EventArgs.Empty);
                 Assert.True(App.WaitFor(() => Output.Ended > ended, 10000));
@@ -92,6 +102,25 @@ namespace E1UC.Tests
         }
 
         [Fact]
+        public void Capture_ReadTimeout_WritesNothingUnread()
+        {
+            // With no stream sent to USB, each read times out (after 5 s) with nothing read.
+            var board = new Board();
+            string raw = Path.GetTempFileName();
+            using (var file = new FileStream(raw, FileMode.Create))
+            {
+                board.Api.InitDataTransfer(board.Control[0], board.Data, false, 0x00);
+                Assert.Equal(0u, board.Api.readStreamBuffer(board.Data, file));
+                board.Api.EndDataTransfer(board.Control[0], board.Data);
+                Assert.Equal(0, file.Length);
+            }
+            // A capture of no stream writes the header alone, and ends slot 1 that it started.
+            byte[] data = File.ReadAllBytes(CaptureFile(board, 0x00));
+            Assert.Equal(200, data.Length);
+            Assert.Equal(0, data[42] & 0x10);
+        }
+
+        [Fact]
         public void CaptureHeader_IsReadBackByFileDetails()
         {
             string file = CaptureFile(new Board());
@@ -104,6 +133,10 @@ namespace E1UC.Tests
             Assert.Equal(details.totalTime, details.endTime);
             Assert.Equal(200, details.ReturnBeginningByte());
             Assert.Equal(details.totalBytes, details.ReturnEndByte());
+            // A trim point falls on the nearest whole block: 1 s of two streams is 9.8 blocks, 6 s 58.8.
+            details.ChangeBeginningTime(1);
+            details.ChangeEndTime(6);
+            Assert.Equal((10 * 65280L, 59 * 65280L), (details.ReturnBeginningByte(), details.ReturnEndByte()));
         }
 
         [Fact]
@@ -172,8 +205,11 @@ namespace E1UC.Tests
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(dir);
             byte[] Frame(int i, byte fill) => new[] { (byte)(i % 2 == 0 ? 0x9B : 0x40) }.Concat(Enumerable.Repeat(fill, 31)).ToArray();
-            File.WriteAllBytes(Path.Combine(dir, "reca.R2D"), Enumerable.Range(0, 3264).SelectMany(i => Frame(i, 0xA1)).ToArray());
-            File.WriteAllBytes(Path.Combine(dir, "recb.R2D"), Enumerable.Range(0, 3264).SelectMany(i => Frame(i, 0xB2)).ToArray());
+            // Each file ends in 243 frames of their own; after its first page 1875 frames (60000
+            // bytes) are left: more than the 52224 raw bytes of one page.
+            byte[] Raw(byte fill, byte tail) => Enumerable.Range(0, 3507).SelectMany(i => Frame(i, i < 3264 ? fill : tail)).ToArray();
+            File.WriteAllBytes(Path.Combine(dir, "reca.R2D"), Raw(0xA1, 0xA3));
+            File.WriteAllBytes(Path.Combine(dir, "recb.R2D"), Raw(0xB2, 0xB4));
             var board = new Board();
             App.Run(() =>
             {
@@ -186,7 +222,9 @@ namespace E1UC.Tests
                 int ended = Logged("Read Raw File end");
                 App.Call(form, "pbReplayPlay_Click", null, EventArgs.Empty);
                 Assert.True(App.WaitFor(() => Logged("Read Raw File end") > ended && board.Idle(), 10000));
-                Assert.All(board.Capture(0x04), r => Assert.Equal(Frame(r[8] == 0x9B ? 0 : 1, 0xA1), r.Skip(8).ToArray()));
+                var played = Enumerable.Range(0, 3).SelectMany(i => board.Capture(0x04)).ToList();
+                Assert.All(played, r => Assert.Equal(Frame(r[8] == 0x9B ? 0 : 1, r[9]), r.Skip(8).ToArray()));
+                Assert.Equal(new byte[] { 0xA1, 0xA3 }, played.Select(r => r[9]).Distinct().OrderBy(b => b));
 
                 App.Call(form, "pbReplayStop_Click", null, EventArgs.Empty);
                 App.Call(form, "pbReplayRewind_Click", App.Get<PictureBox>(form, "pbReplayRewind"), EventArgs.Empty);
@@ -197,7 +235,8 @@ namespace E1UC.Tests
                 App.Call(form, "pbReplayPlay_Click", null, EventArgs.Empty);
                 Assert.True(App.WaitFor(() => Logged("Read Raw Files End") > ended && board.Idle(), 10000));
                 var records = board.Capture(0x0C);
-                Assert.All(records, r => Assert.Equal(Frame(r[8] == 0x9B ? 0 : 1, r[7] == 2 ? (byte)0xA1 : (byte)0xB2), r.Skip(8).ToArray()));
+                Assert.All(records, r => Assert.Equal(Frame(r[8] == 0x9B ? 0 : 1, r[9]), r.Skip(8).ToArray()));
+                Assert.All(records, r => Assert.Equal(r[7] == 2 ? 0xA0 : 0xB0, r[9] & 0xF0));
                 Assert.Equal(new[] { 2, 3 }, records.Select(r => (int)r[7]).Distinct().OrderBy(s => s));
                 App.Call(form, "pbReplayStop_Click", null, EventArgs.Empty);
                 App.Stop(form);

@@ -97,6 +97,10 @@ namespace E1UC.Tests
             Assert.Equal(2, lines.Length);
             Assert.EndsWith(",first, Severity: Informational", lines[0]);
             Assert.EndsWith(",second, Severity: Warning", lines[1]);
+
+            // A log file that another holds locked is passed over; the caller goes on.
+            using (new FileStream(Path.Combine(dir, "events.txt"), FileMode.Open, FileAccess.Read, FileShare.None))
+                log.RecordMessage("third", Log.MessageType.Informational);
         }
     }
 }

@@ -85,7 +85,7 @@ public class ColorComboBox : ComboBox
             Color color = (Color)Items[e.Index];
             int nextX = 0;
 
-            e.Graphics.FillRectangle(new SolidBrush(e.BackColor), e.Bounds);
+            using (SolidBrush back = new SolidBrush(e.BackColor)) e.Graphics.FillRectangle(back, e.Bounds);
             DrawColor(e, color, ref nextX);
             DrawText(e, color, nextX);
         }
@@ -103,7 +103,7 @@ public class ColorComboBox : ComboBox
             margin,
             e.Bounds.Height - 6);
 
-        e.Graphics.FillRectangle(new SolidBrush(color), rectangle);
+        using (SolidBrush swatch = new SolidBrush(color)) e.Graphics.FillRectangle(swatch, rectangle);
 
         nextX = margin + 8;
     }
@@ -112,13 +112,15 @@ public class ColorComboBox : ComboBox
     {
         // Centres the text vertically with integer division, e.g. height 16 and font height 13
         // give a 1 px offset.
+        SolidBrush text = new SolidBrush(e.ForeColor);
         e.Graphics.DrawString(
             color.Name,
             e.Font,
-            new SolidBrush(e.ForeColor),
+            text,
             new PointF(
                 nextX,
                 e.Bounds.Y + ((e.Bounds.Height - e.Font.Height) / 2)));
+        text.Dispose();
     }
 
     #endregion

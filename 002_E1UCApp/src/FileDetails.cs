@@ -211,19 +211,15 @@ public class FileLog : Log
 				
 				FileStream copyStream = new FileStream(_FileLocation + "templog.txt", FileMode.OpenOrCreate, FileAccess.Write);
 				StreamWriter copyWriter = new StreamWriter(copyStream);
-				StreamReader reader = new StreamReader(LogFile);
-				reader.BaseStream.Seek(0, SeekOrigin.Begin);
+				LogFile.Seek(0, SeekOrigin.Begin);
 				for (int i = 0; i < numLines; i++)
-					reader.ReadLine();
-				LogFile.Seek(reader.BaseStream.Position, SeekOrigin.Begin);
-				byte[] buffer = new byte[LogFile.Length - reader.BaseStream.Position];
-				LogFile.Read(buffer, 0, (int)(LogFile.Length - reader.BaseStream.Position));
+					while (LogFile.Position < LogFile.Length && LogFile.ReadByte() != '\n') { }
+				byte[] buffer = new byte[LogFile.Length - LogFile.Position];
+				LogFile.Read(buffer, 0, buffer.Length);
 				copyStream.Write(buffer, 0, buffer.Length);
 				copyWriter.BaseStream.Seek(0, SeekOrigin.End);
 
-				// In this branch only the bare message is written, without the timestamp and
-				// severity held in CompleteMsg.
-				copyWriter.WriteLine(Message.ToString());
+				copyWriter.WriteLine(CompleteMsg.ToString());
 				copyWriter.Flush();
 				copyStream.Dispose();
 				LogWriter.Flush();
@@ -244,13 +240,19 @@ public class FileLog : Log
 					LogWriter.Close();
 			}
 		}
-		catch (E1UCException)
+		catch (Exception)
 		{
 			// Write a message to the event console concerning the log failure..
 			using (System.Diagnostics.EventLog ev = new System.Diagnostics.EventLog("E1UCEventLog", ".", "E1UCApplication"))
 			{
 				ev.WriteEntry("Unable to create Log file", System.Diagnostics.EventLogEntryType.Error);
 			}
+		}
+		finally
+		{
+			// The file is closed however the write ended.
+			if (LogFile != null)
+				LogFile.Close();
 		}
 
 	}
@@ -352,7 +354,7 @@ public class FileDetails
 		// Verify / Read the first BYTES to find header block length
 
 		byte[] headerBytes = new byte[HeaderSize];
-		byte[] E1UCStr = new byte[12];
+		byte[] E1UCStr = new byte[256];	// room for any length a byte can give
 		byte[] descriptor = new byte[40];
 		byte descriptor2;
 		byte flags;
@@ -578,6 +580,7 @@ public class FileDetails
 			for (int i = 0; i < 4; i++)
 			{
 				readIn = fs.Read(rawFrame, 0, rawFrame.Length);
+				if (readIn < rawFrame.Length) break;	// too short a file matches nothing
 				if (i == 0)
 					SD_Hex1 = rawFrame[0];
 				else if (i == 1)
@@ -600,14 +603,15 @@ public class FileDetails
 		}
 		else
 		{
-			// Retries after a 1024-byte header. repD and repS keep any match found in the first
-			// pass.
+			// Retries after a 1024-byte header, where both matches must be found again.
+			repD = repS = false;
 			using (FileStream fs = File.OpenRead(filePath))
 			{
 				fs.Seek(1024, SeekOrigin.Begin);
 				for (int i = 0; i < 4; i++)
 				{
 					readIn = fs.Read(rawFrame, 0, rawFrame.Length);
+					if (readIn < rawFrame.Length) break;
 					if (i == 0)
 						SD_Hex1 = rawFrame[0];
 					else if (i == 1)
@@ -665,10 +669,10 @@ public class FileDetails
 
 	public long ReturnBeginningByte()
 	{
-		// The offset is a whole multiple of 65280, bufferLength. A zero start returns HeaderSize
-		// instead.
+		// The offset is the nearest whole multiple of 65280, bufferLength. A zero start returns
+		// HeaderSize instead.
 		long byteratio = Convert.ToInt64(beginningTime.TotalSeconds * 320012.5333 * totalStreams % 65280);
-		long multiplier = Convert.ToInt64(beginningTime.TotalSeconds * 320012.5333 * totalStreams / 65280);
+		long multiplier = (long)(beginningTime.TotalSeconds * 320012.5333 * totalStreams / 65280);
 		if (byteratio >= 32640)
 			multiplier = multiplier + 1;
 		long finalbyte = 65280 * multiplier;
@@ -682,7 +686,7 @@ public class FileDetails
 	public long ReturnEndByte()
 	{
 		long byteratio = Convert.ToInt64(endTime.TotalSeconds * 320012.5333 * totalStreams % 65280);
-		long multiplier = Convert.ToInt64(endTime.TotalSeconds * 320012.5333 * totalStreams / 65280);
+		long multiplier = (long)(endTime.TotalSeconds * 320012.5333 * totalStreams / 65280);
 		if (byteratio >= 32640)
 			multiplier = multiplier + 1;
 		long finalbyte = 65280 * multiplier;

@@ -555,8 +555,8 @@ namespace E1UCApp
             savefileOne.Filter = "E1UC File|*1UC";
             savefileOne.Title = "Save a Captured File";
             savefileOne.FileName = "default.1UC";
-            savefileOne.ShowDialog();
-            tbCaptureFile.Text = savefileOne.FileName.ToString();
+            if (savefileOne.ShowDialog() == DialogResult.OK)
+                tbCaptureFile.Text = savefileOne.FileName.ToString();
         }
         
         /// <summary>
@@ -577,6 +577,12 @@ namespace E1UCApp
         /// <param name="e"></param>
         private void btnBeingCapture_Click(object sender, EventArgs e)
         {
+            // The drive of the file is looked up from its first three characters.
+            if (tbCaptureFile.Text.Length < 3)
+            {
+                MessageBox.Show("Please choose a file to capture to", "Warning");
+                return;
+            }
             if (rbRecToLength.Checked)
             {
                 if (masktbCapture.MaskFull)

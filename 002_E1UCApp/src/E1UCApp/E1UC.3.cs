@@ -510,7 +510,7 @@ namespace E1UCApp
                 {
                     // The start marker can only move between the bar's left edge and the end
                     // marker.
-                    if (pbReplayStart.Left + e.X >= 0 && pbReplayStart.Right + e.X <= pbReplayEnd.Left)
+                    if (pbReplayStart.Left + (e.X - currentX) >= 0 && pbReplayStart.Right + (e.X - currentX) <= pbReplayEnd.Left)
                     {
                         pbReplayStart.Left += (e.X - currentX);
                     }
@@ -520,7 +520,7 @@ namespace E1UCApp
                 {
                     // The end marker stays right of the start marker and its centre stays within
                     // the bar.
-                    if (pbReplayEnd.Left + e.X >= pbReplayStart.Right && pbReplayEnd.Left + ((pbReplayEnd.Right - pbReplayEnd.Left)/2) + e.X <= pnlReplayBar.Width)
+                    if (pbReplayEnd.Left + (e.X - currentX) >= pbReplayStart.Right && pbReplayEnd.Left + ((pbReplayEnd.Right - pbReplayEnd.Left)/2) + (e.X - currentX) <= pnlReplayBar.Width)
                     {
                         pbReplayEnd.Left += (e.X - currentX);
                     }
@@ -622,8 +622,8 @@ namespace E1UCApp
                         long numBytesToRead = FileOne.ReturnEndByte() - FileOne.ReturnBeginningByte();
 
                         long numBytesRead = 0;
-                        // One enqueue never carries more than 65280 bytes; a short last read still
-                        // enqueues the whole buffer, with zeros after the bytes read.
+                        // One enqueue never carries more than 65280 bytes; a short last read
+                        // enqueues only the bytes read.
                         int byteInMegabytes = 65280; //can only handle 65280 bytyes
                         long pageCount = 0;
                         //have to move the stream if the starting position isnt 0
@@ -648,6 +648,8 @@ namespace E1UCApp
                             {
                                 break;
                             }
+                            if (n < byteInMegabytes)
+                                Array.Resize(ref send_data, n);
 
                             uint enqueueResult = 9999;
                             try
@@ -792,14 +794,14 @@ namespace E1UCApp
                             byte[] header1 = new byte[8];
                             byte[] raw_data;
                             byte[] send_data;
-                            // A remainder below 65280 but above 52224 is still sized by
-                            // numBytesToRead, so the tail buffer can be larger than a full page.
-                            if (numBytesToRead  < byteInMegabytes)
+                            // Only a remainder below one page of raw bytes (52224) is a tail, so the
+                            // tail buffer is never larger than a full page.
+                            if (numBytesToRead  < byteInMegabytesApce)
                             {
-                                // For a short tail, every 32 raw bytes need 40 bytes once the
-                                // header is added, a 5/4 ratio; e.g. 3200 raw bytes give 4000
-                                // bytes and 100 slots.
-                                send_data = new byte[numBytesToRead * 5 / 4];//multiply by 5/4 to get extra room
+                                // For a short tail, every whole 32 raw bytes need 40 bytes once the
+                                // header is added; e.g. 3200 raw bytes give 4000 bytes and 100
+                                // slots, and a trailing part-block is not sent.
+                                send_data = new byte[numBytesToRead / 32 * 40];
                                 raw_data = new byte[numBytesToRead];
                             }
                             else 
@@ -815,7 +817,7 @@ namespace E1UCApp
 
 
                             int n = 0;
-                            if (numBytesToRead < byteInMegabytes)
+                            if (numBytesToRead < byteInMegabytesApce)
                                 n = fsSource.Read(raw_data, 0, (int)numBytesToRead);
                             else
                                 n = fsSource.Read(raw_data, 0, byteInMegabytesApce);

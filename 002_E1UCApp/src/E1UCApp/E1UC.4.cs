@@ -81,15 +81,15 @@ namespace E1UCApp
                             {
                                 byte[] bytes_read1, bytes_read2, raw_data;
                                 // On the last short page the buffers shrink to what is left. The
-                                // output needs 2 × 40 / 32 = 10/4 bytes per input byte.
+                                // output needs 2 × 40 bytes per whole 32 input bytes.
                                 if (length < numBytes2)
                                 {
-                                    // Example: 100 bytes left gives raw_data of 250 bytes. 250 /
-                                    // 80 = 3 records are built, so only 96 of the 100 bytes are
+                                    // Example: 100 bytes left gives raw_data of 240 bytes, so 3
+                                    // records a file are built and only 96 of the 100 bytes are
                                     // sent. A trailing part-block never reaches the device.
                                     bytes_read1 = new byte[length];
                                     bytes_read2 = new byte[length];
-                                    raw_data = new byte[length * 10 / 4];
+                                    raw_data = new byte[length / 32 * 80];
                                 }
                                 else
                                 {
@@ -319,10 +319,10 @@ namespace E1UCApp
                                         bytes_read1 = new byte[length];
                                         bytes_read2 = new byte[length];
                                         bytes_read3 = new byte[length];
-                                        // 3 × 40 / 32 = 15/4 output bytes per input byte. Example:
-                                        // 100 bytes left gives 375 bytes, which is 3 full 120-byte
+                                        // 3 × 40 output bytes per whole 32 input bytes. Example: 100
+                                        // bytes left gives 360 bytes, which is 3 full 120-byte
                                         // groups.
-                                        raw_data = new byte[length * 15 / 4];
+                                        raw_data = new byte[length / 32 * 120];
                                     }
                                     else
                                     {
@@ -569,10 +569,10 @@ namespace E1UCApp
                                             bytes_read2 = new byte[length];
                                             bytes_read3 = new byte[length];
                                             bytes_read4 = new byte[length];
-                                            // 4 × 40 / 32 = 5 output bytes per input byte.
-                                            // Example: 100 bytes left gives 500 bytes, which is 3
+                                            // 4 × 40 output bytes per whole 32 input bytes.
+                                            // Example: 100 bytes left gives 480 bytes, which is 3
                                             // full 160-byte groups.
-                                            raw_data = new byte[length * 5];
+                                            raw_data = new byte[length / 32 * 160];
                                         }
                                         else
                                         {

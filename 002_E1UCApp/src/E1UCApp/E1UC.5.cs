@@ -321,6 +321,7 @@ namespace E1UCApp
                     {
                         MessageBox.Show("USB has been unplugged! Please reconnect the device before pressing OK to continue");
                         myLog.RecordMessage(e, Log.MessageType.Warning);
+                        myAPI.closeE1UCDevice(HandleControl[0]);
                         try
                         {
                             //attempt to re-establish the connection
@@ -407,15 +408,15 @@ namespace E1UCApp
                     {
                         myLog.RecordMessage(e, Log.MessageType.Warning);
                         MessageBox.Show("USB has been unplugged! Please reconnect the device before pressing OK to continue");
-                        // Unlike the signal status handler, this one closes the device before
-                        // reopening it.
+                        // As in the signal status handler, the device is closed before it is
+                        // reopened.
                         myAPI.closeE1UCDevice(HandleControl[0]);
                         try
                         {
                             //attempt to re-establish the connection
                             HandleControl = myAPI.openE1UCSystem_ControlPorts(0, ref status_handle);
                             //if the re-establishment fails, throw an exception that there is no device to connect to
-                            if (status_handle == 100)
+                            if (status_handle != 0)
                             {
                                 throw new E1UCException("openE1UCSystem_ControlPorts", status_handle);
                             }
@@ -517,9 +518,8 @@ namespace E1UCApp
             XmlElement Threshold = doc.CreateElement("Threshold");
             XmlNode nodeThreshold = doc.CreateTextNode("20");
             XmlElement Notifier = doc.CreateElement("Notifier");
-            // The notifier is written as lowercase "false", but readXMLFile only recognises "True"
-            // or "False", so this default leaves bNotifiers unchanged when read back.
-            XmlNode nodeNotifier = doc.CreateTextNode("false");
+            // Written as "False", one of the two values readXMLFile recognises.
+            XmlNode nodeNotifier = doc.CreateTextNode("False");
 
             //add stuff inside devices node
             producroot.AppendChild(SerialRoot);

@@ -61,6 +61,12 @@ namespace E1UCApp
 			// Fills struct_Status from the device. The checkbox handlers edit this same copy, and
 			// Apply sends it back whole.
 			result = myAPI.getE1UCStreamStatus(HandleControl, streamNumber, ref struct_Status);
+			// A failed read is reported, and Apply cannot send the unread settings back.
+			if (result != 0)
+			{
+				MessageBox.Show("An Error has been returned: " + result, "Stream Settings");
+				btnApply.Enabled = false;
+			}
 
 			// Setting Checked here fires the CheckedChanged handlers, which write the same value
 			// back into struct_Status.

@@ -465,8 +465,8 @@ namespace E1UCApp
             errorID = 9999;
             try
             {
-                // If the open fails, the error is logged and the constructor carries on, so
-                // HandleControl may be null when resetLowTide runs at the end.
+                // If the open fails, the error is logged and the application exits, as it does
+                // when a lost device cannot be reopened.
                 HandleControl = myAPI.openE1UCSystem_ControlPorts(0, ref errorID);
                 if (errorID != 0)
                     throw new E1UCException("openE1UCSystem_ControlPorts failure", errorID);
@@ -475,6 +475,8 @@ namespace E1UCApp
             catch (E1UCException e)
             {
                 myLog.RecordMessage(e, Log.MessageType.Failure);
+                MessageBox.Show("Application exiting");
+                Environment.Exit(100);
             }
             finally
             {

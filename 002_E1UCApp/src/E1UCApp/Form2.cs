@@ -51,9 +51,13 @@ namespace E1UCApp
             {
                 MessageBox.Show("An Error has been returned: " + CodeError, "Firmware");
             }
-            // The result of this call is not checked, so on failure the fields show whatever
-            // dev_Struct already held.
+            // A failed read is reported, and Save cannot send the unread configuration back.
             CodeError = myAPI.getE1UCDeviceConfiguration(HandleControl, ref dev_Struct);
+            if (CodeError != 0)
+            {
+                MessageBox.Show("An Error has been returned: " + CodeError, "Configuration");
+                btnSave.Enabled = false;
+            }
 
             tbPartNum.Text = hex.Convert(firmware_Struct.PartNum);
             lblPartNum.Text = "Part Number";
@@ -139,6 +143,8 @@ namespace E1UCApp
            // This sends the whole dev_Struct, including the InputImpedance120 value, even when
            // High is set.
            CodeError = myAPI.setE1UCDeviceConfiguration(HandleControl, dev_Struct);
+           if (CodeError != 0)
+               MessageBox.Show("An Error has been returned: " + CodeError, "Configuration");
         }
 
         private void btnClose_Click(object sender, EventArgs e)

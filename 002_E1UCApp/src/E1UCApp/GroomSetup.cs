@@ -596,9 +596,8 @@ namespace E1UCApp
                     switch (thisGroomClass.source[ts])
                     {
                         case 0:
-                            // If source 0 comes with E1 value 4, the method returns at once, and
-                            // every later timeslot keeps its previous image.
-                            if (thisGroomClass.E1[ts] == 4) return;
+                            // Source 0 with E1 value 4 shows no image, as in the main window.
+                            if (thisGroomClass.E1[ts] == 4) groomedOutput[ts].Image = null;
                             else groomedOutput[ts].Image = Properties.Resources.timeslot0;
                             break;
                         case 1:

@@ -512,14 +512,13 @@ namespace E1UCApp
         // Update the threshold based on the contents of the text field.
         private void tbThreshold_TextChanged(object sender, EventArgs e)
         {
-            // Text that does not parse as an int, including an empty box, leaves 0 and is accepted
-            // as threshold 0.
+            // Text that does not parse as an int, including an empty box, keeps the threshold.
             int newthreshold = 0;
             try
             {
                 newthreshold = Convert.ToInt32(tbThreshold.Text);
             }
-            catch { };
+            catch { return; };
             // Runs on every keystroke: typing "150" accepts 1 and 15, then shows the message at
             // 150 and keeps 15.
             if (newthreshold >= 0 && newthreshold <= 100)
