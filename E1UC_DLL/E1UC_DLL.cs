@@ -1087,7 +1087,7 @@ namespace E1UC_DLL
 
                     //	Byte 0:																	
                     // bit7..0 : Idle byte													
-                    Grooming[0] = (byte)(GroomingControl.rw_IdleByte);
+                    Grooming[0] = GroomingControl.rw_IdleByte;
 
                     return write(Handle, _adress, Grooming);
                 }
@@ -1273,19 +1273,19 @@ namespace E1UC_DLL
                     if (ErrorCode != ERRORS.SUCCESS) { _MyFtdiDevice.ftdi_CloseDevice(Handle); return ErrorCode; }
 
                     SystemUSB.SerialNumber = 0;
-                    UInt32 VarTemp = 0;
-                    UInt32 VarTemp2 = 0;
+                    UInt32 serialHigh = 0;
+                    UInt32 serialLow = 0;
                     
                     for (int n = 0; n < OutSerialNumberHigh.Length; n++)
                     {
                         // The register bytes are taken big-endian. Example: bytes 00 00 12 34 give
                         // 0x00001234.
-                        VarTemp |= (UInt32)(OutSerialNumberHigh[3-n] << (n * 8));
-                        VarTemp2 |= (UInt32)(OutSerialNumberLow[3-n] << (n * 8));
+                        serialHigh |= (UInt32)(OutSerialNumberHigh[3-n] << (n * 8));
+                        serialLow |= (UInt32)(OutSerialNumberLow[3-n] << (n * 8));
                     }
                     // The high register fills bits 63..32 and the low register fills bits 31..0.
-                    SystemUSB.SerialNumber |= ((UInt64)VarTemp) << 32;
-                    SystemUSB.SerialNumber |= (UInt64)(VarTemp2);
+                    SystemUSB.SerialNumber |= ((UInt64)serialHigh) << 32;
+                    SystemUSB.SerialNumber |= (UInt64)(serialLow);
 #endregion
                     #region Prepare the List is
                     // If this serial already has a system, that entry is reused. Its CARD list is
@@ -1435,8 +1435,7 @@ namespace E1UC_DLL
         }
         #region Read
         /// <summary>
-        /// Reads the identity registers. The local array names do not match their registers; the
-        /// register read into each array is what counts.
+        /// Reads the identity registers.
         /// </summary>
         public UInt32 getE1UCDeviceFirmware(IntPtr Handle, ref DEV_FW DeviceFirmware)
         {
@@ -1444,79 +1443,77 @@ namespace E1UC_DLL
 
             UInt32 CodeError = ERRORS.UNKNOWN;
 #region Create Byte
-            Byte[] verRev = new byte[2];
-            Byte[] ucPartNum = new byte[2];
+            Byte[] ucRevision = new byte[2];
+            Byte[] ucVersion = new byte[2];
+            Byte[] ucPartNum = new byte[4];
             Byte[] ucSerialNumberHigh = new byte[4];
             Byte[] ucSerialNumberLow = new byte[4];
-            Byte[] ucLowTideMark = new byte[4];
 			#endregion
             #region Read Information
-            UInt32 temp32 = 0;
                 lock (CS_locker)
                 {
                     // Revision: bytes 2 and 3 of register 0x01, which fit the 2-byte array.
-                    CodeError = DeviceRegister.getRevisionNumber(Handle, ref verRev);
+                    CodeError = DeviceRegister.getRevisionNumber(Handle, ref ucRevision);
                 }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
                 lock (CS_locker)
                 {
-                    // Version: bytes 0 and 1 of register 0x01, read into the array named
-                    // ucPartNum.
-                    CodeError = DeviceRegister.getVersionNumber(Handle, ref ucPartNum);
+                    // Version: bytes 0 and 1 of register 0x01.
+                    CodeError = DeviceRegister.getVersionNumber(Handle, ref ucVersion);
                 }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
                 lock (CS_locker)
                 {
-                    // Register 0x00 (part number), read into the array named ucSerialNumberHigh.
-                    CodeError = DeviceRegister.getPartNumber(Handle, ref ucSerialNumberHigh);
+                    // Register 0x00 (part number).
+                    CodeError = DeviceRegister.getPartNumber(Handle, ref ucPartNum);
                 }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
                 lock (CS_locker)
                 {
-                    // Register 0x03 (high serial), read into the array named ucSerialNumberLow.
-                    CodeError = DeviceRegister.getSerialNumberHigh(Handle, ref ucSerialNumberLow);
+                    // Register 0x03 (high serial).
+                    CodeError = DeviceRegister.getSerialNumberHigh(Handle, ref ucSerialNumberHigh);
                 }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
                 lock (CS_locker)
                 {
-                    // Register 0x02 (low serial), read into the array named ucLowTideMark.
-                    CodeError = DeviceRegister.getSerialNumberLow(Handle, ref ucLowTideMark);
+                    // Register 0x02 (low serial).
+                    CodeError = DeviceRegister.getSerialNumberLow(Handle, ref ucSerialNumberLow);
                 }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 			#endregion
             #region Set into a structure list
             DeviceFirmware.Revision = 0;
-                for (int i = 0; i < verRev.Length; i++)
+                for (int i = 0; i < ucRevision.Length; i++)
                 {
                     // Big-endian: bytes 0x01, 0x02 give 0x0102.
-                    DeviceFirmware.Revision |= (UInt16)(verRev[1-i] << (i * 8));
+                    DeviceFirmware.Revision |= (UInt16)(ucRevision[1-i] << (i * 8));
                 }
                 DeviceFirmware.Version = 0;
-                for (int i = 0; i < ucPartNum.Length; i++)
+                for (int i = 0; i < ucVersion.Length; i++)
                 {
-                    DeviceFirmware.Version |= (UInt16)((UInt16)(ucPartNum[1-i]) << (i * 8));
+                    DeviceFirmware.Version |= (UInt16)(ucVersion[1-i] << (i * 8));
                 }
                 DeviceFirmware.PartNum = 0;
-                for (int i = 0; i < ucSerialNumberHigh.Length; i++)
+                for (int i = 0; i < ucPartNum.Length; i++)
                 {
-                    DeviceFirmware.PartNum |= (UInt32)(ucSerialNumberHigh[3 - i] << (i * 8));
+                    DeviceFirmware.PartNum |= (UInt32)(ucPartNum[3 - i] << (i * 8));
                 }
                 DeviceFirmware.SerNum = 0;
-                temp32 = 0;
-                UInt32 temp33 = 0;
-                for (int i = 0; i < ucSerialNumberLow.Length; i++)
+                UInt32 serialHigh = 0;
+                UInt32 serialLow = 0;
+                for (int i = 0; i < ucSerialNumberHigh.Length; i++)
                 {
-                    temp32 |= (UInt32)(ucSerialNumberLow[3 - i] << (i * 8));
-                    temp33 |= (UInt32)(ucLowTideMark[3 - i] << (i * 8));
+                    serialHigh |= (UInt32)(ucSerialNumberHigh[3 - i] << (i * 8));
+                    serialLow |= (UInt32)(ucSerialNumberLow[3 - i] << (i * 8));
                 }
                 // Same layout as the system serial in createListE1UCDevice: register 0x03 goes in
                 // the high 32 bits and register 0x02 in the low 32 bits.
-                DeviceFirmware.SerNum |= ((UInt64)temp32) << 32;
-                DeviceFirmware.SerNum |= (UInt64)(temp33);
+                DeviceFirmware.SerNum |= ((UInt64)serialHigh) << 32;
+                DeviceFirmware.SerNum |= (UInt64)(serialLow);
 			#endregion
             return CodeError;
         }
@@ -1715,7 +1712,7 @@ namespace E1UC_DLL
             
             UInt32 CodeError = ERRORS.UNKNOWN;
 
-            if ((Stream >= (ushort)0) & (Stream < (ushort)4))
+            if ((Stream >= 0) & (Stream < 4))
             {
                 if (Handle.Length < 1) return ERRORS.NOT_ENOUGH_BOARD;
                 lock (CS_locker)
@@ -1723,7 +1720,7 @@ namespace E1UC_DLL
                     CodeError = StreamRegister.getStreamControls(Handle[0], ref StreamControls);
                 }
             }
-            else if ((Stream >= (ushort)4) & (Stream < (ushort)8))
+            else if ((Stream >= 4) & (Stream < 8))
             {
                 if (Handle.Length < 2) return ERRORS.NOT_ENOUGH_BOARD;
                 lock (CS_locker)
@@ -1731,7 +1728,7 @@ namespace E1UC_DLL
                     CodeError = StreamRegister.getStreamControls(Handle[1], ref StreamControls);
                 }
             }
-            else if ((Stream >= (ushort)8) & (Stream < (ushort)12))
+            else if ((Stream >= 8) & (Stream < 12))
             {
                 if (Handle.Length < 3) return ERRORS.NOT_ENOUGH_BOARD;
                 lock (CS_locker)
@@ -1739,7 +1736,7 @@ namespace E1UC_DLL
                     CodeError = StreamRegister.getStreamControls(Handle[2], ref StreamControls);
                 }
             }
-            else if ((Stream >= (ushort)12) & (Stream < (ushort)16))
+            else if ((Stream >= 12) & (Stream < 16))
             {
                 if (Handle.Length < 4) return ERRORS.NOT_ENOUGH_BOARD;
                 lock (CS_locker)
@@ -1782,7 +1779,7 @@ namespace E1UC_DLL
             StreamControls.rw_USBEnable				= StreamStatus.DataToUSB;
             StreamControls.rw_Framing				= StreamStatus.FramingSelected;
 
-			if ((Stream >= (UInt32)0x00000000) & (Stream < (UInt32)0x00000004))
+			if ((Stream >= 0x00000000) & (Stream < 0x00000004))
 			{
 				if (Handle.Length < 1) return ERRORS.NOT_ENOUGH_BOARD;
                 do
@@ -1798,7 +1795,7 @@ namespace E1UC_DLL
                     CodeError = StreamRegister.setStreamControls(Handle[0], StreamControls);
                 }
 			}
-			else if ((Stream >= (UInt32)0x00000004) & (Stream < (UInt32)0x00000008))
+			else if ((Stream >= 0x00000004) & (Stream < 0x00000008))
 			{
 				if (Handle.Length < 2) return ERRORS.NOT_ENOUGH_BOARD;
                 do
@@ -1814,7 +1811,7 @@ namespace E1UC_DLL
                     CodeError = StreamRegister.setStreamControls(Handle[1], StreamControls);
                 }
 			}
-			else if ((Stream >= (UInt32)0x00000008) & (Stream < (UInt32)0x0000000C))
+			else if ((Stream >= 0x00000008) & (Stream < 0x0000000C))
 			{
 				if (Handle.Length < 3) return ERRORS.NOT_ENOUGH_BOARD;
                 do
@@ -1830,7 +1827,7 @@ namespace E1UC_DLL
                     CodeError = StreamRegister.setStreamControls(Handle[2], StreamControls);
                 }
 			}
-			else if ((Stream >= (UInt32)0x0000000C) & (Stream < (UInt32)0x00000010))
+			else if ((Stream >= 0x0000000C) & (Stream < 0x00000010))
 			{
 				if (Handle.Length < 4) return ERRORS.NOT_ENOUGH_BOARD;
                 do
@@ -1866,7 +1863,7 @@ namespace E1UC_DLL
             Registers Reg = new Registers();
             Registers.CARD_CONTROLS DeviceRegister = new Registers.CARD_CONTROLS();
             UInt32 CodeError = ERRORS.UNKNOWN;
-			if ((Stream >= (UInt32)0x00000000) & (Stream < (UInt32)0x00000004))
+			if ((Stream >= 0x00000000) & (Stream < 0x00000004))
 			{
 				if (Handle.Length < 1) return ERRORS.NOT_ENOUGH_BOARD;
                 lock (CS_locker)
@@ -1875,7 +1872,7 @@ namespace E1UC_DLL
                     if (CodeError == ERRORS.SUCCESS) CodeError = Reg.getStatesCardControls(Handle[0], ref DeviceRegister);
                 }
 			}
-			else if ((Stream >= (UInt32)0x00000004) & (Stream < (UInt32)0x00000008))
+			else if ((Stream >= 0x00000004) & (Stream < 0x00000008))
 			{
 				if (Handle.Length < 2) return ERRORS.NOT_ENOUGH_BOARD;
                 lock (CS_locker)
@@ -1884,7 +1881,7 @@ namespace E1UC_DLL
                     if (CodeError == ERRORS.SUCCESS) CodeError = Reg.getStatesCardControls(Handle[1], ref DeviceRegister);
                 }
 			}
-			else if ((Stream >= (UInt32)0x00000008) & (Stream < (UInt32)0x0000000C))
+			else if ((Stream >= 0x00000008) & (Stream < 0x0000000C))
 			{
 				if (Handle.Length < 3) return ERRORS.NOT_ENOUGH_BOARD;
                 lock (CS_locker)
@@ -1893,7 +1890,7 @@ namespace E1UC_DLL
                     if (CodeError == ERRORS.SUCCESS) CodeError = Reg.getStatesCardControls(Handle[2], ref DeviceRegister);
                 }
 			}
-			else if ((Stream >= (UInt32)0x0000000C) & (Stream < (UInt32)0x00000010))
+			else if ((Stream >= 0x0000000C) & (Stream < 0x00000010))
 			{
 				if (Handle.Length < 4) return ERRORS.NOT_ENOUGH_BOARD;
                 lock (CS_locker)
@@ -1926,7 +1923,7 @@ namespace E1UC_DLL
         /// </summary>
         public UInt32 getE1UCMatrixStatus(IntPtr[] Handle, ref MATRIX_BUF MatrixBuf)
         {
-            Registers.MatrixControl StreamMatrix = new Registers.MatrixControl((byte)(MatrixBuf.StreamDestinationE1));
+            Registers.MatrixControl StreamMatrix = new Registers.MatrixControl(MatrixBuf.StreamDestinationE1);
             Registers.MatrixControl.STRUCT_MATRIX_STATUS MatrixRegister = new Registers.MatrixControl.STRUCT_MATRIX_STATUS();
             UInt32 CodeError = ERRORS.UNKNOWN;
 			if ((MatrixBuf.StreamDestinationE1 >= 0x0000000) & (MatrixBuf.StreamDestinationE1 < 0x00000004))
@@ -1980,7 +1977,7 @@ namespace E1UC_DLL
         /// </summary>
         public UInt32 setE1UCMatrixControl(IntPtr[] Handle, MATRIX_BUF MatrixBuf)
         {
-            Registers.MatrixControl StreamMatrix = new Registers.MatrixControl((byte)(MatrixBuf.StreamDestinationE1));
+            Registers.MatrixControl StreamMatrix = new Registers.MatrixControl(MatrixBuf.StreamDestinationE1);
             Registers.MatrixControl.STRUCT_MATRIX_STATUS MatrixRegister = new Registers.MatrixControl.STRUCT_MATRIX_STATUS();
 
             Registers Reg = new Registers();
@@ -2068,7 +2065,7 @@ namespace E1UC_DLL
         /// </summary>
         public UInt32 getE1UCGroomStatus(IntPtr[] Handle, ref GROOM_BUF GroomBuf)
         {
-            Registers.GroomingControl StreamGroom = new Registers.GroomingControl((byte)(GroomBuf.TimeslotDestination));
+            Registers.GroomingControl StreamGroom = new Registers.GroomingControl(GroomBuf.TimeslotDestination);
             Registers.GroomingControl.STRUCT_GROOMING_CONTROLS StreamRegister = new Registers.GroomingControl.STRUCT_GROOMING_CONTROLS();
             UInt32 CodeError = ERRORS.UNKNOWN;
 #region Test Handle
@@ -2096,7 +2093,7 @@ namespace E1UC_DLL
         /// </summary>
         public UInt32 setE1UCGroomControl(IntPtr[] Handle, GROOM_BUF GroomBuf)
         {
-            Registers.GroomingControl StreamGroom = new Registers.GroomingControl((byte)(GroomBuf.TimeslotDestination));
+            Registers.GroomingControl StreamGroom = new Registers.GroomingControl(GroomBuf.TimeslotDestination);
             Registers.GroomingControl.STRUCT_GROOMING_CONTROLS GroomController = new Registers.GroomingControl.STRUCT_GROOMING_CONTROLS();
 
             Registers Reg = new Registers();
@@ -2312,7 +2309,7 @@ namespace E1UC_DLL
         /// port until its receive queue stays empty, then releases both resets. Each step waits for
         /// the board to leave its busy state.
         /// </summary>
-        public UInt32 resetS2CFifo(IntPtr	s2cfHandleControl, IntPtr	HandleData)
+        public UInt32 resetS2CFifo(IntPtr	HandleControl, IntPtr	HandleData)
         {
             Registers DeviceRegister = new Registers();
 
@@ -2324,7 +2321,7 @@ namespace E1UC_DLL
             {
                 lock (this)
                 {
-                    CodeError = DeviceRegister.getStatesCardControls(s2cfHandleControl, ref Card);
+                    CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             } while (Card.ro_NvBusy == true);
@@ -2333,7 +2330,7 @@ namespace E1UC_DLL
 
             lock (this)
             {
-                CodeError = getE1UCXFifo(s2cfHandleControl, ref XilinxFifo);
+                CodeError = getE1UCXFifo(HandleControl, ref XilinxFifo);
             }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
@@ -2343,7 +2340,7 @@ namespace E1UC_DLL
 
             lock (this)
             {
-                CodeError = setE1UCXFifo(s2cfHandleControl, XilinxFifo);
+                CodeError = setE1UCXFifo(HandleControl, XilinxFifo);
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             }
             // Each pass resets the D2XX port and waits 50 ms before checking the receive queue.
@@ -2369,13 +2366,13 @@ namespace E1UC_DLL
             {
                 lock (this)
                 {
-                    CodeError = DeviceRegister.getStatesCardControls(s2cfHandleControl, ref Card);
+                    CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             } while (Card.ro_NvBusy == true);
             lock (this)
             {
-                CodeError = getE1UCXFifo(s2cfHandleControl, ref XilinxFifo);
+                CodeError = getE1UCXFifo(HandleControl, ref XilinxFifo);
             }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
@@ -2384,7 +2381,7 @@ namespace E1UC_DLL
             XilinxFifo.C2SFifoReset = false;
             lock (this)
             {
-                CodeError = setE1UCXFifo(s2cfHandleControl, XilinxFifo);
+                CodeError = setE1UCXFifo(HandleControl, XilinxFifo);
             }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
@@ -2392,7 +2389,7 @@ namespace E1UC_DLL
             {
                 lock (this)
                 {
-                    CodeError = DeviceRegister.getStatesCardControls(s2cfHandleControl, ref Card);
+                    CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             } while (Card.ro_NvBusy == true);
@@ -2402,7 +2399,7 @@ namespace E1UC_DLL
         /// <summary>
         /// Same sequence as resetS2CFifo, used for board-to-host capture.
         /// </summary>
-        public UInt32 resetC2SFifo(IntPtr	c2sfHandleControl, IntPtr	HandleData)
+        public UInt32 resetC2SFifo(IntPtr	HandleControl, IntPtr	HandleData)
         {
             Registers DeviceRegister = new Registers();
 
@@ -2414,13 +2411,13 @@ namespace E1UC_DLL
             {
                 lock (this)
                 {
-                    CodeError = DeviceRegister.getStatesCardControls(c2sfHandleControl, ref Card);
+                    CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             } while (Card.ro_NvBusy == true);
             lock (this)
             {
-                CodeError = getE1UCXFifo(c2sfHandleControl, ref XilinxFifo);
+                CodeError = getE1UCXFifo(HandleControl, ref XilinxFifo);
             }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
@@ -2428,7 +2425,7 @@ namespace E1UC_DLL
             XilinxFifo.S2CFifoReset = true;
             lock (this)
             {
-                CodeError = setE1UCXFifo(c2sfHandleControl, XilinxFifo);
+                CodeError = setE1UCXFifo(HandleControl, XilinxFifo);
             }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
@@ -2455,13 +2452,13 @@ namespace E1UC_DLL
             {
                 lock (this)
                 {
-                    CodeError = DeviceRegister.getStatesCardControls(c2sfHandleControl, ref Card);
+                    CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             } while (Card.ro_NvBusy == true);
             lock (this)
             {
-                CodeError = getE1UCXFifo(c2sfHandleControl, ref XilinxFifo);
+                CodeError = getE1UCXFifo(HandleControl, ref XilinxFifo);
             }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
@@ -2469,7 +2466,7 @@ namespace E1UC_DLL
             XilinxFifo.S2CFifoReset = false;
             lock (this)
             {
-                CodeError = setE1UCXFifo(c2sfHandleControl, XilinxFifo);
+                CodeError = setE1UCXFifo(HandleControl, XilinxFifo);
             }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
 
@@ -2477,7 +2474,7 @@ namespace E1UC_DLL
             {
                 lock (this)
                 {
-                    CodeError = DeviceRegister.getStatesCardControls(c2sfHandleControl, ref Card);
+                    CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             } while (Card.ro_NvBusy == true);
@@ -2493,7 +2490,7 @@ namespace E1UC_DLL
         /// the board's four streams according to Mask_Streams, resets the matching FIFO, and sets 5
         /// s read/write timeouts and 8-bit words on the data port.
         /// </summary>
-        public UInt32 InitDataTransfer(IntPtr	idtHandleControl, IntPtr	HandleUSB, bool PCToBoard, byte	Mask_Streams)
+        public UInt32 InitDataTransfer(IntPtr	HandleControl, IntPtr	HandleUSB, bool PCToBoard, byte	Mask_Streams)
         {
             Registers DeviceRegister = new Registers();
 
@@ -2504,7 +2501,7 @@ namespace E1UC_DLL
             {
                 lock (CS_locker)
                 {
-                    CodeError = DeviceRegister.getStatesCardControls(idtHandleControl, ref Card);
+                    CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             } while (Card.ro_NvBusy == true);
@@ -2513,7 +2510,7 @@ namespace E1UC_DLL
             Card.rw_usbFifoDirection		= PCToBoard;
             lock (CS_locker)
             {
-                CodeError = DeviceRegister.setStatesCardControls(idtHandleControl, Card);
+                CodeError = DeviceRegister.setStatesCardControls(HandleControl, Card);
             }
             if(CodeError!=ERRORS.SUCCESS)return CodeError;
 
@@ -2526,7 +2523,7 @@ namespace E1UC_DLL
                 Registers.StreamControls.STRUCT_STREAM_CONTROLS StreamControls = new Registers.StreamControls.STRUCT_STREAM_CONTROLS();
                 lock (CS_locker)
                 {
-                    CodeError = StreamRegister.getStreamControls(idtHandleControl, ref StreamControls);
+                    CodeError = StreamRegister.getStreamControls(HandleControl, ref StreamControls);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
 
@@ -2541,13 +2538,13 @@ namespace E1UC_DLL
                 {
                     lock (CS_locker)
                     {
-                        CodeError = DeviceRegister.getStatesCardControls(idtHandleControl, ref Card);
+                        CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                     }
                     if (CodeError != ERRORS.SUCCESS) return CodeError;
                 } while (Card.ro_NvBusy == true);
                 lock (CS_locker)
                 {
-                    CodeError = StreamRegister.setStreamControls(idtHandleControl, StreamControls);
+                    CodeError = StreamRegister.setStreamControls(HandleControl, StreamControls);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             }
@@ -2558,7 +2555,7 @@ namespace E1UC_DLL
             {
                 lock (CS_locker)
                 {
-                    CodeError = resetS2CFifo(idtHandleControl, HandleUSB);
+                    CodeError = resetS2CFifo(HandleControl, HandleUSB);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             }
@@ -2566,7 +2563,7 @@ namespace E1UC_DLL
             {
                 lock (CS_locker)
                 {
-                    CodeError = resetC2SFifo(idtHandleControl, HandleUSB);
+                    CodeError = resetC2SFifo(HandleControl, HandleUSB);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             }
@@ -2576,7 +2573,7 @@ namespace E1UC_DLL
                 // Timeouts are in milliseconds, so a read or write stalls at most 5 s.
                 CodeError = _MyFtdiDevice.ftdi_USB_SetTimeouts(HandleUSB, 5000, 5000);
             }
-            if (CodeError != (UInt32)ERRORS.SUCCESS) return CodeError;
+            if (CodeError != ERRORS.SUCCESS) return CodeError;
             lock (CS_locker)
             {
                 CodeError = _MyFtdiDevice.ftdi_USB_DataCharacteristics(HandleUSB, 8, 0, 0);
@@ -2593,7 +2590,7 @@ namespace E1UC_DLL
         /// Stops streaming on one board. It disables USB transfer on its four streams, asserts both
         /// FIFO resets, and leaves both depth nibbles at 0x1 with the direction set back to false.
         /// </summary>
-        public UInt32 EndDataTransfer(IntPtr	edtHandleControl, IntPtr	HandleUSB)
+        public UInt32 EndDataTransfer(IntPtr	HandleControl, IntPtr	HandleUSB)
         {
             Registers DeviceRegister = new Registers();
 
@@ -2605,19 +2602,19 @@ namespace E1UC_DLL
             {
                 lock (CS_locker)
                 {
-                    CodeError = DeviceRegister.getStatesCardControls(edtHandleControl, ref Card);
+                    CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             } while (Card.ro_NvBusy == true);
 
             UInt32 cpt = (UInt32)(Card.ro_CardAdress * 4);
-            for (UInt32 k = (UInt32)(cpt); k < cpt + 4; k++)
+            for (UInt32 k = cpt; k < cpt + 4; k++)
             {
                 Registers.StreamControls StreamRegister = new Registers.StreamControls((byte)(k));
                 Registers.StreamControls.STRUCT_STREAM_CONTROLS StreamControls = new Registers.StreamControls.STRUCT_STREAM_CONTROLS();
                 lock (CS_locker)
                 {
-                    CodeError = StreamRegister.getStreamControls(edtHandleControl, ref StreamControls);
+                    CodeError = StreamRegister.getStreamControls(HandleControl, ref StreamControls);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
 
@@ -2627,7 +2624,7 @@ namespace E1UC_DLL
                 {
                     lock (CS_locker)
                     {
-                        CodeError = DeviceRegister.getStatesCardControls(edtHandleControl, ref Card);
+                        CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                     }
                     if (CodeError != ERRORS.SUCCESS) return CodeError;
                 } while (Card.ro_NvBusy == true);
@@ -2635,14 +2632,14 @@ namespace E1UC_DLL
 
                 lock (CS_locker)
                 {
-                    CodeError = StreamRegister.setStreamControls(edtHandleControl, StreamControls);
+                    CodeError = StreamRegister.setStreamControls(HandleControl, StreamControls);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
                 do
                 {
                     lock (CS_locker)
                     {
-                        CodeError = DeviceRegister.getStatesCardControls(edtHandleControl, ref Card);
+                        CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                     }
                     if (CodeError != ERRORS.SUCCESS) return CodeError;
                 } while (Card.ro_NvBusy == true);
@@ -2653,7 +2650,7 @@ namespace E1UC_DLL
             {
                 lock (CS_locker)
                 {
-                    CodeError = DeviceRegister.getStatesCardControls(edtHandleControl, ref Card);
+                    CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             } while (Card.ro_NvBusy == true);
@@ -2663,7 +2660,7 @@ namespace E1UC_DLL
             XilinxFifo.S2CFifoReset = true;
             // The return code of this call is not checked; the register write that follows sets
             // the same reset bits again.
-            setE1UCXFifo(edtHandleControl, XilinxFifo);
+            setE1UCXFifo(HandleControl, XilinxFifo);
 
             // A value of 0x01 sets bit 0 of each nibble, which is the FIFO reset bit.
             Card.rw_BoardToHostFifo = 0x01;
@@ -2671,14 +2668,14 @@ namespace E1UC_DLL
             Card.rw_usbFifoDirection = false;
             lock (CS_locker)
             {
-                CodeError = DeviceRegister.setStatesCardControls(edtHandleControl, Card);
+                CodeError = DeviceRegister.setStatesCardControls(HandleControl, Card);
             }
             if (CodeError != ERRORS.SUCCESS) return CodeError;
             do
             {
                 lock (CS_locker)
                 {
-                    CodeError = DeviceRegister.getStatesCardControls(edtHandleControl, ref Card);
+                    CodeError = DeviceRegister.getStatesCardControls(HandleControl, ref Card);
                 }
                 if (CodeError != ERRORS.SUCCESS) return CodeError;
             } while (Card.ro_NvBusy == true);
@@ -2796,7 +2793,7 @@ namespace E1UC_DLL
         /// Streams 0 to 3 are enabled for host-to-board transfer. Call rReplayStop to end playback
         /// early.
         /// </summary>
-        public UInt32 sendFileToCard(IntPtr ftcHandleControl, IntPtr HandleData, String FileLoc)
+        public UInt32 sendFileToCard(IntPtr HandleControl, IntPtr HandleData, String FileLoc)
         {
             UInt32 ErrorCode = ERRORS.UNKNOWN;
             
@@ -2807,18 +2804,18 @@ namespace E1UC_DLL
             }
 
             // Init freq
-            ErrorCode = InitDataTransfer(ftcHandleControl, HandleData, true, 0x0F);
+            ErrorCode = InitDataTransfer(HandleControl, HandleData, true, 0x0F);
             if(ErrorCode!=ERRORS.SUCCESS)return ErrorCode;
 
             // frontal processing - open / close file within
 
-            System.Threading.Thread te1test = new System.Threading.Thread(() =>
+            System.Threading.Thread replayThread = new System.Threading.Thread(() =>
             {
-                readFile(ftcHandleControl, HandleData, FileLoc);
+                readFile(HandleControl, HandleData, FileLoc);
             });
             // The flag is set before Start, so the worker never sees it false at its first check.
             bReading = true;
-            te1test.Start();
+            replayThread.Start();
 
             return ERRORS.SUCCESS;
         
@@ -2836,7 +2833,7 @@ namespace E1UC_DLL
         /// then queues the data in 65280-byte blocks (the last one as long as what is left) until
         /// the file ends, bReading is cleared, or queuing fails. Errors end the thread silently.
         /// </summary>
-        public void readFile(IntPtr rfHandleControl, IntPtr Handledata, String FileLocation)
+        public void readFile(IntPtr HandleControl, IntPtr Handledata, String FileLocation)
         {
             UInt32 ErrorCode = ERRORS.UNKNOWN;
 
@@ -2853,7 +2850,7 @@ namespace E1UC_DLL
                     fsize -= 200;
                 }
 
-                using (S2CDataQueue qData = new S2CDataQueue(rfHandleControl, Handledata, 0x0F))
+                using (S2CDataQueue qData = new S2CDataQueue(HandleControl, Handledata, 0x0F))
                 {
                     int bytesRead = 0;
                     while (fsize > 0)
@@ -2909,7 +2906,7 @@ namespace E1UC_DLL
         /// Capture loop. It runs until rCaptureStop clears bWriting and passes every block read to
         /// the queue. readFlag is set to true on every pass; a failed read queues nothing.
         /// </summary>
-        public void writeFile(IntPtr wfHandleControl, IntPtr HandleData, string FilePath, byte Stream_Sources,ref bool readFlag, PORT_STATUS allports)
+        public void writeFile(IntPtr HandleControl, IntPtr HandleData, string FilePath, byte Stream_Sources,ref bool readFlag, PORT_STATUS allports)
         {
             // A second API instance is used for the reads; it shares CS_locker because the lock is
             // static.
@@ -2918,7 +2915,7 @@ namespace E1UC_DLL
             bWriting = true;
 
             Console.WriteLine("beginning capture");
-            using (c2sDataQueue capData = new c2sDataQueue(wfHandleControl, HandleData, FilePath, Stream_Sources))
+            using (c2sDataQueue capData = new c2sDataQueue(HandleControl, HandleData, FilePath, Stream_Sources))
             {
                 while (bWriting)
                 {
@@ -2934,22 +2931,22 @@ namespace E1UC_DLL
         /// <summary>
         /// Sets the FTDI latency timer on the given port, in milliseconds.
         /// </summary>
-        public UInt32 setLatency(IntPtr slHandleControl, Byte ms)
+        public UInt32 setLatency(IntPtr HandleControl, Byte ms)
         {
             UInt32 ErrorCode = ERRORS.UNKNOWN;
             lock (CS_locker)
             {
-                ErrorCode = _MyFtdiDevice.ftdi_SetLatencyTimer(slHandleControl, ms);
+                ErrorCode = _MyFtdiDevice.ftdi_SetLatencyTimer(HandleControl, ms);
             }
             return ErrorCode;
         }
 
-        public UInt32 getLatency(IntPtr glHandleControl, ref UInt32 ms)
+        public UInt32 getLatency(IntPtr HandleControl, ref UInt32 ms)
         {
             UInt32 ErrorCode = ERRORS.UNKNOWN;
             lock (CS_locker)
             {
-                ErrorCode = _MyFtdiDevice.ftdi_GetLatencyTimer(glHandleControl, ref ms);
+                ErrorCode = _MyFtdiDevice.ftdi_GetLatencyTimer(HandleControl, ref ms);
             }
             return ErrorCode;
         }

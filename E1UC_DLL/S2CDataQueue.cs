@@ -48,8 +48,8 @@ namespace E1UC_DLL
             
         }
         /// <summary>
-        /// Blocks while 60 buffers are waiting. Returns 0 once queued, or 11 if no slot frees
-        /// within one second, in which case the data is not queued.
+        /// Blocks while MaxQueueSize buffers are waiting. Returns SUCCESS once queued, or
+        /// REPLAY_TIMEOUT if no slot frees within one second, in which case the data is not queued.
         /// </summary>
         public UInt32 EnqueueData(byte[] data)
         {
@@ -58,7 +58,7 @@ namespace E1UC_DLL
             {
                 lock (_locker)
                 {
-                    if (_tasks.Count < 60)
+                    if (_tasks.Count < E1UC_API.DEFINES.MaxQueueSize)
                     {
                         _tasks.Enqueue(data);
                         notEnq = false;
@@ -74,22 +74,22 @@ namespace E1UC_DLL
                     signalled = _dwh.WaitOne(1000, false);
                     if (signalled == false) // Timed out so probably not storing data any more
                     {
-                        return 11;
+                        return E1UC_API.ERRORS.REPLAY_TIMEOUT;
                     }
                 }
                 else
                     _ewh.Set();                    
             } while (notEnq == true);
-            return 0;
+            return E1UC_API.ERRORS.SUCCESS;
         }
 
         public void Dispose()
         {
             // The null sentinel goes through the same bounded path, again until it is queued. Join
             // then waits until every earlier buffer has been written, before the transfer is ended.
-            while (EnqueueData(null) != 0) { }
+            while (EnqueueData(null) != E1UC_API.ERRORS.SUCCESS) { }
             _sendData.Join();
-            myAPI.EndDataTransfer((IntPtr)S2CHandleControl, HandleD);
+            myAPI.EndDataTransfer(S2CHandleControl, HandleD);
             _ewh.Close();
             _dwh.Close();
         }

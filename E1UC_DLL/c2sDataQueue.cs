@@ -45,7 +45,7 @@ namespace E1UC_DLL
                 thisFIFO.C2SFifoOverRun = false;
                 myAPI.setE1UCXFifo(C2SHandleControl, thisFIFO);
             }
-            myAPI.InitDataTransfer((IntPtr)C2SHandleControl, (IntPtr)HandleData, false, mask_Streams);
+            myAPI.InitDataTransfer(C2SHandleControl, HandleData, false, mask_Streams);
             writeHdrStart(HandleCntrl, FilePth, mask_Streams);
             _worker = new Thread(writeWork);
             _worker.Priority = ThreadPriority.Highest;
@@ -73,7 +73,7 @@ namespace E1UC_DLL
             EnqueueData(null);        // Signal the consumer to exit.
             _worker.Join();           // Wait for the consumer's thread to finish.
             _wh.Close();    // Release any OS resources.
-            myAPI.EndDataTransfer((IntPtr)C2SHandleControl, HandleData);
+            myAPI.EndDataTransfer(C2SHandleControl, HandleData);
             writeHdrStop(C2SHandleControl);
         }
         /// <summary>
@@ -89,8 +89,7 @@ namespace E1UC_DLL
                 wrStrm.Seek(0, SeekOrigin.End);                
                 do
                 {
-                    byte[] myBuffer = new byte[0xFF00]; // 65280
-                    myBuffer = null;
+                    byte[] myBuffer = null;
                     lock (_locker)
                     {
                         if (_tasks.Count > 0)
@@ -175,28 +174,28 @@ namespace E1UC_DLL
                 binWriter.Write(APP_ver);
                 binWriter.Write(StreamByte);
                 binWriter.Write(sb.ToString());
-                if ((StreamByte & 0x1) != 0)
+                if ((StreamByte & E1UC_API.DEFINES.MASK_STREAM_0) != 0)
                 {
                     hdrpos = 40; // Stream 1  position within header
-                    myAPI.getE1UCStreamStatus(HandleE1UC, (uint)0, ref SS);
+                    myAPI.getE1UCStreamStatus(HandleE1UC, 0, ref SS);
                     writeStrStatus(ref binWriter, SS, curpos, hdrpos);
                 }
-                if ((StreamByte & 0x2) != 0)
+                if ((StreamByte & E1UC_API.DEFINES.MASK_STREAM_1) != 0)
                 {
                     hdrpos = 80; // Stream 2 position within header
-                    myAPI.getE1UCStreamStatus(HandleE1UC, (uint)1, ref SS);
+                    myAPI.getE1UCStreamStatus(HandleE1UC, 1, ref SS);
                     writeStrStatus(ref binWriter, SS, curpos, hdrpos);
                 }
-                if ((StreamByte & 0x4) != 0)
+                if ((StreamByte & E1UC_API.DEFINES.MASK_STREAM_2) != 0)
                 {
                     hdrpos = 120; // Stream 3 position within header
-                    myAPI.getE1UCStreamStatus(HandleE1UC, (uint)2, ref SS);
+                    myAPI.getE1UCStreamStatus(HandleE1UC, 2, ref SS);
                     writeStrStatus(ref binWriter, SS, curpos, hdrpos);
                 }
-                if ((StreamByte & 0x8) != 0)
+                if ((StreamByte & E1UC_API.DEFINES.MASK_STREAM_3) != 0)
                 {
                     hdrpos = 160; // Stream 4 position within header
-                    myAPI.getE1UCStreamStatus(HandleE1UC, (uint)3, ref SS);
+                    myAPI.getE1UCStreamStatus(HandleE1UC, 3, ref SS);
                     writeStrStatus(ref binWriter, SS, curpos, hdrpos);
                 }                
                 
@@ -242,8 +241,8 @@ namespace E1UC_DLL
             // still set was not closed through Dispose.
             Set(ref myByte, 4, true);           // No CRC check done.
             Set(ref myByte, 5, false);
-            bw.Write((byte)myByte);
-            bw.Write((byte)struct_Status.FramingSelected);
+            bw.Write(myByte);
+            bw.Write(struct_Status.FramingSelected);
             bw.Write(lfile);                // Start time as a Windows file time.
             bw.Write(startbyte);
         }
@@ -260,22 +259,22 @@ namespace E1UC_DLL
                 BinaryWriter binWriter = new BinaryWriter(wrStrm);
                 // Uses the mask as writeHdrStart took it, so the slots completed here are the slots
                 // it started.
-                if ((recStreams & 0x1) != 0)
+                if ((recStreams & E1UC_API.DEFINES.MASK_STREAM_0) != 0)
                 {
                     hdrPos = 40; // Stream 1  position within header
                     writeStrStopStatus(ref binWriter, ref binReader, hdrPos);                    
                 }
-                if ((recStreams & 0x2) != 0)
+                if ((recStreams & E1UC_API.DEFINES.MASK_STREAM_1) != 0)
                 {
                     hdrPos = 80; // Stream 2  position within header
                     writeStrStopStatus(ref binWriter, ref binReader, hdrPos);
                 }
-                if ((recStreams & 0x4) != 0)
+                if ((recStreams & E1UC_API.DEFINES.MASK_STREAM_2) != 0)
                 {
                     hdrPos = 120; // Stream 3  position within header
                     writeStrStopStatus(ref binWriter, ref binReader, hdrPos);
                 }
-                if ((recStreams & 0x8) != 0)
+                if ((recStreams & E1UC_API.DEFINES.MASK_STREAM_3) != 0)
                 {
                     hdrPos = 160; // Stream 4  position within header
                     writeStrStopStatus(ref binWriter, ref binReader, hdrPos);
@@ -288,9 +287,9 @@ namespace E1UC_DLL
 
         private void writeStrStopStatus(ref BinaryWriter bw, ref BinaryReader br, int hdrPos)
         {
-            long curpos = 200;
+            long headerSize = 200;
             byte myByte = 0;
-            byte[] myBuffer = new byte[curpos];
+            byte[] myBuffer = new byte[headerSize];
 
             bw.Seek(hdrPos + 2, SeekOrigin.Begin);
             br.Read(myBuffer, 0, 1);
@@ -298,7 +297,7 @@ namespace E1UC_DLL
             //Bit 4 == 1 indicates CRCError.
             Set(ref myByte, 4, false);              // no check done.
             bw.Seek(hdrPos + 2, SeekOrigin.Begin);
-            bw.Write((byte)myByte);
+            bw.Write(myByte);
             // The stop fields go at +20 within the slot: stop time (8 bytes) then final end offset
             // (8 bytes). They end at +36, inside the 40-byte slot.
             hdrPos += 20;
@@ -306,8 +305,7 @@ namespace E1UC_DLL
             DateTime time = System.DateTime.Now;
             long lfile = time.ToFileTimeUtc();
             bw.Write(lfile);
-            // This is the instance field curpos, the total bytes written, not the local 200
-            // declared above.
+            // The instance field curpos: the header and the data bytes written.
             bw.Write(this.curpos);
         }
 
