@@ -785,7 +785,7 @@ namespace E1UCApp
             resources.ApplyResources(this.btnBeginCapture, "btnBeginCapture");
             this.btnBeginCapture.Name = "btnBeginCapture";
             this.btnBeginCapture.UseVisualStyleBackColor = true;
-            this.btnBeginCapture.Click += new System.EventHandler(this.btnBeingCapture_Click);
+            this.btnBeginCapture.Click += new System.EventHandler(this.btnBeginCapture_Click);
             // 
             // gbCapture2
             // 
@@ -849,7 +849,7 @@ namespace E1UCApp
             resources.ApplyResources(this.cbCapturePort4, "cbCapturePort4");
             this.cbCapturePort4.Name = "cbCapturePort4";
             this.cbCapturePort4.UseVisualStyleBackColor = true;
-            this.cbCapturePort4.CheckedChanged += new System.EventHandler(this.cbCapturePort4_CheckedChanged_1);
+            this.cbCapturePort4.CheckedChanged += new System.EventHandler(this.cbCapturePort4_CheckedChanged);
             // 
             // cbCapturePort2
             // 

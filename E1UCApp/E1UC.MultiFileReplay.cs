@@ -62,10 +62,10 @@ namespace E1UCApp
                             long pageCount = 0;
                             // 65280 bytes is the size of one record page: 26112 / 32 = 816 blocks
                             // per file, and 816 × 2 records × 40 bytes = 65280.
-                            int numBytes = 65280;
+                            int pageBytes = FileDetails.bufferLength;
                             // Bytes read from each file per page. This is 65280 × 32 / 80, because
                             // every 64 data bytes (32 per file) become 80 bytes on the wire.
-                            int numBytes2 = 26112;
+                            int rawPageBytes = 26112;
 
                             //Position X in the file
                             if (FileOne.HeaderSize > 0)
@@ -82,7 +82,7 @@ namespace E1UCApp
                                 byte[] bytes_read1, bytes_read2, raw_data;
                                 // On the last short page the buffers shrink to what is left. The
                                 // output needs 2 × 40 bytes per whole 32 input bytes.
-                                if (length < numBytes2)
+                                if (length < rawPageBytes)
                                 {
                                     // Example: 100 bytes left gives raw_data of 240 bytes, so 3
                                     // records a file are built and only 96 of the 100 bytes are
@@ -93,9 +93,9 @@ namespace E1UCApp
                                 }
                                 else
                                 {
-                                    bytes_read1 = new byte[numBytes2];
-                                    bytes_read2 = new byte[numBytes2];
-                                    raw_data = new byte[numBytes];
+                                    bytes_read1 = new byte[rawPageBytes];
+                                    bytes_read2 = new byte[rawPageBytes];
+                                    raw_data = new byte[pageBytes];
                                 }
                                 byte[] stream1Header = new byte[8];
                                 byte[] stream2Header = new byte[8];
@@ -106,15 +106,15 @@ namespace E1UCApp
 
                                 int numread1, numread2;
                                 numread1 = numread2 = 0;
-                                if (length < numBytes2) //if fewer than the maximum bytes remain
+                                if (length < rawPageBytes) //if fewer than the maximum bytes remain
                                 {
                                     numread1 = fs1.Read(bytes_read1, 0, (int)length);
                                     numread2 = fs2.Read(bytes_read2, 0, (int)length);
                                 }
                                 else
                                 {
-                                    numread1 = fs1.Read(bytes_read1, 0, numBytes2);
-                                    numread2 = fs2.Read(bytes_read2, 0, numBytes2);
+                                    numread1 = fs1.Read(bytes_read1, 0, rawPageBytes);
+                                    numread2 = fs2.Read(bytes_read2, 0, rawPageBytes);
                                 }
                                 // If either file runs out first, the pass ends without sending a
                                 // partial page.
@@ -296,10 +296,10 @@ namespace E1UCApp
                                 long pageCount = 0;
                                 // 17408 / 32 = 544 blocks per file, and 544 × 3 records × 40 bytes
                                 // = 65280.
-                                int numBytes = 65280;
+                                int pageBytes = FileDetails.bufferLength;
                                 // 65280 × 32 / 120, because 96 data bytes (32 per file) become 120
                                 // bytes on the wire.
-                                int numBytes2 = 17408;
+                                int rawPageBytes = 17408;
 
                                 //Position X in the file
                                 if (FileOne.HeaderSize > 0)
@@ -314,7 +314,7 @@ namespace E1UCApp
                                 while (length > 0)
                                 {
                                     byte[] bytes_read1, bytes_read2, bytes_read3, raw_data;
-                                    if (length < numBytes2)
+                                    if (length < rawPageBytes)
                                     {
                                         bytes_read1 = new byte[length];
                                         bytes_read2 = new byte[length];
@@ -326,10 +326,10 @@ namespace E1UCApp
                                     }
                                     else
                                     {
-                                        bytes_read1 = new byte[numBytes2];
-                                        bytes_read2 = new byte[numBytes2];
-                                        bytes_read3 = new byte[numBytes2];
-                                        raw_data = new byte[numBytes];
+                                        bytes_read1 = new byte[rawPageBytes];
+                                        bytes_read2 = new byte[rawPageBytes];
+                                        bytes_read3 = new byte[rawPageBytes];
+                                        raw_data = new byte[pageBytes];
                                     }
                                     byte[] stream1Header = new byte[8];
                                     byte[] stream2Header = new byte[8];
@@ -340,7 +340,7 @@ namespace E1UCApp
 
                                     int numread1, numread2, numread3;
                                     numread1 = numread2 = numread3 = 0;
-                                    if (length < numBytes2) //if fewer than the maximum bytes remain
+                                    if (length < rawPageBytes) //if fewer than the maximum bytes remain
                                     {
                                         numread1 = fs1.Read(bytes_read1, 0, (int)length);
                                         numread2 = fs2.Read(bytes_read2, 0, (int)length);
@@ -348,9 +348,9 @@ namespace E1UCApp
                                     }
                                     else
                                     {
-                                        numread1 = fs1.Read(bytes_read1, 0, numBytes2);
-                                        numread2 = fs2.Read(bytes_read2, 0, numBytes2);
-                                        numread3 = fs3.Read(bytes_read3, 0, numBytes2);
+                                        numread1 = fs1.Read(bytes_read1, 0, rawPageBytes);
+                                        numread2 = fs2.Read(bytes_read2, 0, rawPageBytes);
+                                        numread3 = fs3.Read(bytes_read3, 0, rawPageBytes);
                                     }
                                     // Any file reaching its end stops the pass.
                                     if (numread1 == 0) break;
@@ -544,10 +544,10 @@ namespace E1UCApp
                                     long pageCount = 0;
                                     // 13056 / 32 = 408 blocks per file, and 408 × 4 records × 40
                                     // bytes = 65280.
-                                    int numBytes = 65280;
+                                    int pageBytes = FileDetails.bufferLength;
                                     // 65280 × 32 / 160, because 128 data bytes (32 per file)
                                     // become 160 bytes on the wire.
-                                    int numBytes2 = 13056;
+                                    int rawPageBytes = 13056;
 
                                     //Position X in the file
                                     if (FileOne.HeaderSize > 0)
@@ -563,7 +563,7 @@ namespace E1UCApp
                                     while (length > 0)
                                     {
                                         byte[] bytes_read1, bytes_read2, bytes_read3, bytes_read4, raw_data;
-                                        if (length < numBytes2)
+                                        if (length < rawPageBytes)
                                         {
                                             bytes_read1 = new byte[length];
                                             bytes_read2 = new byte[length];
@@ -576,11 +576,11 @@ namespace E1UCApp
                                         }
                                         else
                                         {
-                                            bytes_read1 = new byte[numBytes2];
-                                            bytes_read2 = new byte[numBytes2];
-                                            bytes_read3 = new byte[numBytes2];
-                                            bytes_read4 = new byte[numBytes2];
-                                            raw_data = new byte[numBytes];
+                                            bytes_read1 = new byte[rawPageBytes];
+                                            bytes_read2 = new byte[rawPageBytes];
+                                            bytes_read3 = new byte[rawPageBytes];
+                                            bytes_read4 = new byte[rawPageBytes];
+                                            raw_data = new byte[pageBytes];
                                         }
                                         byte[] stream1Header = new byte[8];
                                         byte[] stream2Header = new byte[8];
@@ -592,7 +592,7 @@ namespace E1UCApp
 
                                         int numread1, numread2, numread3, numread4;
                                         numread1 = numread2 = numread3 = numread4 = 0;
-                                        if (length < numBytes2) //if fewer than the maximum bytes remain
+                                        if (length < rawPageBytes) //if fewer than the maximum bytes remain
                                         {
                                             numread1 = fs1.Read(bytes_read1, 0, (int)length);
                                             numread2 = fs2.Read(bytes_read2, 0, (int)length);
@@ -601,10 +601,10 @@ namespace E1UCApp
                                         }
                                         else
                                         {
-                                            numread1 = fs1.Read(bytes_read1, 0, numBytes2);
-                                            numread2 = fs2.Read(bytes_read2, 0, numBytes2);
-                                            numread3 = fs3.Read(bytes_read3, 0, numBytes2);
-                                            numread4 = fs4.Read(bytes_read4, 0, numBytes2);
+                                            numread1 = fs1.Read(bytes_read1, 0, rawPageBytes);
+                                            numread2 = fs2.Read(bytes_read2, 0, rawPageBytes);
+                                            numread3 = fs3.Read(bytes_read3, 0, rawPageBytes);
+                                            numread4 = fs4.Read(bytes_read4, 0, rawPageBytes);
                                         }
                                         // Any file reaching its end stops the pass.
                                         if (numread1 == 0) break;

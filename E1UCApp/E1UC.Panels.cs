@@ -556,7 +556,7 @@ namespace E1UCApp
             savefileOne.Title = "Save a Captured File";
             savefileOne.FileName = "default.1UC";
             if (savefileOne.ShowDialog() == DialogResult.OK)
-                tbCaptureFile.Text = savefileOne.FileName.ToString();
+                tbCaptureFile.Text = savefileOne.FileName;
         }
         
         /// <summary>
@@ -575,7 +575,7 @@ namespace E1UCApp
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnBeingCapture_Click(object sender, EventArgs e)
+        private void btnBeginCapture_Click(object sender, EventArgs e)
         {
             // The drive of the file is looked up from its first three characters.
             if (tbCaptureFile.Text.Length < 3)
@@ -641,7 +641,6 @@ namespace E1UCApp
 
             bool readyFlag = false;
             progbCapture.Style = ProgressBarStyle.Blocks;
-            Byte MASK_STREAM = returnMaskStreamByte();
             Thread captureFile = new Thread(() => writeFileContinuousThread(ref readyFlag)) { Priority = ThreadPriority.AboveNormal };                                                    // Thread that writes the file
             captureFile.Start();
             timerCapture.Start();
@@ -669,7 +668,6 @@ namespace E1UCApp
                 progbCapture.Style = ProgressBarStyle.Continuous;
             }
 
-            Byte MASK_STREAM = returnMaskStreamByte();
             // Writing runs on its own above-normal-priority thread so the UI stays responsive. A
             // second thread watches the FIFO count while bCheckFIFO is true.
             Thread captureFile = new Thread(() => writeFileToLengthThread(ref readyFlag)) { Name = "File Write", Priority = ThreadPriority.AboveNormal };                                                    // Thread that writes the file
@@ -755,7 +753,7 @@ namespace E1UCApp
             open1.ShowDialog();
             if (!File.Exists(open1.FileName)) return;
             FileOne = new FileDetails(open1.FileName);
-            tbReplayFilePath.Text = FileOne.filePath.ToString();
+            tbReplayFilePath.Text = FileOne.filePath;
             tbReplayTotalBytes.Text = FileOne.totalBytes.ToString();
             tbReplayNumberStreams.Text = FileOne.totalStreams.ToString();
             tbReplayFileLength.Text = FileOne.totalTime.ToString();
@@ -879,7 +877,7 @@ namespace E1UCApp
                     autoBPath += "b.R2D";
                     if (File.Exists(autoBPath))
                     {
-                        tbReplayFilePath2.Text = autoBPath.ToString();
+                        tbReplayFilePath2.Text = autoBPath;
                         FileTwo = new FileDetails(autoBPath);
                     }
                 }

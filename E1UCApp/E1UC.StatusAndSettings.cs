@@ -253,25 +253,25 @@ namespace E1UCApp
 
             //reset the low tide mark of the system and read it for the first time, this will start the timer of this device
             myAPI.resetLowTide(HandleControl[0]);
-            decimal threshold_percentage;
+            decimal thresholdMark;
             //This loop always runs while the background lights are requested
             while (boolLightsBackground)
             {
                 //get the low tide mark of the device
                 status_handle = myAPI.readLowTide(HandleControl[0], ref xfifo_buffer.LowTideMark);
-                int total_time = 0;
+                int lowTide = 0;
                 //read the buffer usage of the device
-                total_time += xfifo_buffer.LowTideMark[2] << 8;
-                total_time += xfifo_buffer.LowTideMark[3];
+                lowTide += xfifo_buffer.LowTideMark[2] << 8;
+                lowTide += xfifo_buffer.LowTideMark[3];
                 //reset the low tide for the next run of the loop, this is run for efficiency purposes
                 myAPI.resetLowTide(HandleControl[0]);
                 lock (this)
                 {
                     //Based on the percentage selection, get the actualy value of buffer usage percentage
-                    threshold_percentage = threshold * 65533 / 100;
+                    thresholdMark = threshold * 65533 / 100;
                 }
                 //if the buffer usage is lower than the threshold make the warning LED flash
-                if (total_time < Math.Round(threshold_percentage))
+                if (lowTide < Math.Round(thresholdMark))
                 {
                     pbWarningLED.Image = Properties.Resources.red_led_icon;
                     //Notifier flash code
@@ -465,7 +465,7 @@ namespace E1UCApp
         private void writeXMLFile()
         {
             //Look for the root directory of your application and store settings in the log directory
-            using (XmlWriter writer = XmlWriter.Create(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\Log\\applicationsettings.xml"))
+            using (XmlWriter writer = XmlWriter.Create(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\applicationsettings.xml"))
             {
                 writer.WriteStartDocument();
                 writer.WriteStartElement("Devices");
@@ -481,7 +481,7 @@ namespace E1UCApp
         public void appendXMLFile(String serialnumber)
         {
             XmlDocument doc = new XmlDocument();
-            doc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\Log\\applicationsettings.xml");
+            doc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\applicationsettings.xml");
             XmlNode rootNode = doc.DocumentElement;
 
             XmlElement SerialRoot = doc.CreateElement("SerialNumber");
@@ -489,7 +489,7 @@ namespace E1UCApp
 
 
 
-            XmlElement producroot = doc.CreateElement("Device");
+            XmlElement deviceRoot = doc.CreateElement("Device");
             XmlElement colourRoot = doc.CreateElement("Colours");
             XmlElement Colourone = doc.CreateElement("Port1");
             // Colours are stored as the signed 32-bit ARGB integer so that readXMLFile can rebuild
@@ -522,10 +522,10 @@ namespace E1UCApp
             XmlNode nodeNotifier = doc.CreateTextNode("False");
 
             //add stuff inside devices node
-            producroot.AppendChild(SerialRoot);
+            deviceRoot.AppendChild(SerialRoot);
             SerialRoot.AppendChild(elementSerial);
 
-            producroot.AppendChild(colourRoot);
+            deviceRoot.AppendChild(colourRoot);
             colourRoot.AppendChild(Colourone);
             Colourone.AppendChild(nodeColour1);
             colourRoot.AppendChild(Colourtwo);
@@ -536,7 +536,7 @@ namespace E1UCApp
             Colourfour.AppendChild(nodeColour4);
 
 
-            producroot.AppendChild(NamesRoot);
+            deviceRoot.AppendChild(NamesRoot);
             NamesRoot.AppendChild(Nameone);
             Nameone.AppendChild(nodeName1);
             NamesRoot.AppendChild(Nametwo);
@@ -546,7 +546,7 @@ namespace E1UCApp
             NamesRoot.AppendChild(Namefour);
             Namefour.AppendChild(nodeName4);
 
-            producroot.AppendChild(Lowtideroot);
+            deviceRoot.AppendChild(Lowtideroot);
 
             Lowtideroot.AppendChild(Threshold);
             Threshold.AppendChild(nodeThreshold);
@@ -554,8 +554,8 @@ namespace E1UCApp
             Notifier.AppendChild(nodeNotifier);
             // The Device element is attached to the root only after all its children are built;
             // the file is then saved in place at the same path it was loaded from.
-            rootNode.AppendChild(producroot);
-            doc.Save(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\Log\\applicationsettings.xml");
+            rootNode.AppendChild(deviceRoot);
+            doc.Save(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\applicationsettings.xml");
 
         }
         /// <summary>
@@ -577,7 +577,7 @@ namespace E1UCApp
             int loopcounttwo = 0;
             int loopcountthree = 0;
             //look for the exe location (root directory) and store stuff in log directory
-            using (XmlReader reader = XmlReader.Create(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\Log\\applicationsettings.xml"))
+            using (XmlReader reader = XmlReader.Create(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\applicationsettings.xml"))
             {
                 reader.MoveToContent();
                 while (reader.Read())
@@ -605,7 +605,7 @@ namespace E1UCApp
                                         // A non-matching serial clears root so that text inside
                                         // the other elements of that device is not taken as a
                                         // serial.
-                                        if (reader.Value.Equals(serialnumber.ToString()))
+                                        if (reader.Value.Equals(serialnumber))
                                         {
                                             serialnode = true;
                                         }
@@ -884,7 +884,7 @@ namespace E1UCApp
             myLog.RecordMessage("Saving Settings", Log.MessageType.Informational);
             SaveFileDialog dialog = new SaveFileDialog();
             //Set up the location for the .xml to save
-            dialog.InitialDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\Log\\Grooming Settings";
+            dialog.InitialDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\Grooming Settings";
             //Default the extension to be saved
             dialog.AddExtension = true;
             dialog.DefaultExt = ".xml";
@@ -892,7 +892,7 @@ namespace E1UCApp
             if (dialog.ShowDialog() != DialogResult.Cancel)
             {
                 //Get the location for the file
-                string location = dialog.FileName.ToString();
+                string location = dialog.FileName;
                 //Write the data to the XML
                 using (XmlWriter writer = XmlWriter.Create(location))
                 {
@@ -976,7 +976,7 @@ namespace E1UCApp
 
 
 
-        private void cbCapturePort4_CheckedChanged_1(object sender, EventArgs e)
+        private void cbCapturePort4_CheckedChanged(object sender, EventArgs e)
         {
             //if the ability to have all checkboxes activated is off, this function is taken AND
             //if checkbox four has been ticked THEN

@@ -20,10 +20,10 @@ namespace E1UCApp
         {
             // Input picture boxes 1-4 map to source index 0-3; other senders keep the previous
             // pickup.
-            if (sender.Equals(pbPort1in)) pickupPort = (byte)(0);
-            else if (sender.Equals(pbPort2in)) pickupPort = (byte)(1);
-            else if (sender.Equals(pbPort3in)) pickupPort = (byte)(2);
-            else if (sender.Equals(pbPort4in)) pickupPort = (byte)(3);     
+            if (sender.Equals(pbPort1in)) pickupPort = 0;
+            else if (sender.Equals(pbPort2in)) pickupPort = 1;
+            else if (sender.Equals(pbPort3in)) pickupPort = 2;
+            else if (sender.Equals(pbPort4in)) pickupPort = 3;     
         }
         private void setDropOff(object sender)
         {
@@ -33,28 +33,28 @@ namespace E1UCApp
             {
                 struc_MatrixList[0].OutputDestinationEmpty = false;
                 struc_MatrixList[0].StreamSourceE1 = pickupPort;
-                struc_MatrixList[0].StreamDestinationE1 = (byte)0;
+                struc_MatrixList[0].StreamDestinationE1 = 0;
             }
 
             else if (sender.Equals(pbPort2out))
             {
                 struc_MatrixList[1].OutputDestinationEmpty = false;
                 struc_MatrixList[1].StreamSourceE1 = pickupPort;
-                struc_MatrixList[1].StreamDestinationE1 = (byte)1;
+                struc_MatrixList[1].StreamDestinationE1 = 1;
             }
 
             else if (sender.Equals(pbPort3out))
             {
                 struc_MatrixList[2].OutputDestinationEmpty = false;
                 struc_MatrixList[2].StreamSourceE1 = pickupPort;
-                struc_MatrixList[2].StreamDestinationE1 = (byte)2;
+                struc_MatrixList[2].StreamDestinationE1 = 2;
             }
 
             else if (sender.Equals(pbPort4out))
             {
                 struc_MatrixList[3].OutputDestinationEmpty = false;
                 struc_MatrixList[3].StreamSourceE1 = pickupPort;
-                struc_MatrixList[3].StreamDestinationE1 = (byte)3;
+                struc_MatrixList[3].StreamDestinationE1 = 3;
             }
             // Redrawn at once so the arrows show the new routing before it is written.
             drawSwitchSettings();
@@ -68,8 +68,7 @@ namespace E1UCApp
 
             if (sender is PictureBox)
             {
-                PictureBox box = new PictureBox();
-                box = (PictureBox)sender;
+                PictureBox box = (PictureBox)sender;
                 setPickup(sender);
                 sImage.TransportImage = box.Image;
                 sImage.TransportColor = box.BackColor;
@@ -95,8 +94,7 @@ namespace E1UCApp
             if (sender is PictureBox)
             {
                 setDropOff(sender);
-                PictureBox box = new PictureBox();
-                box = (PictureBox)sender;
+                PictureBox box = (PictureBox)sender;
 
                 // Only boxes marked "Drop Off" take the carried image and colour.
                 if (box.AccessibleDescription == "Drop Off")
@@ -137,8 +135,7 @@ namespace E1UCApp
 
             if (sender is PictureBox)
             {
-                PictureBox box = new PictureBox();
-                box = (PictureBox)sender;
+                PictureBox box = (PictureBox)sender;
 
                 // The target's colour is saved so leaving it without dropping restores it.
                 sImage.StoreColor = box.BackColor;
@@ -156,8 +153,7 @@ namespace E1UCApp
 
             if (sender is PictureBox)
             {
-                PictureBox box = new PictureBox();
-                box = (PictureBox)sender;
+                PictureBox box = (PictureBox)sender;
 
                 box.BackColor = sImage.StoreColor;
                 box.Capture = false;
@@ -172,8 +168,7 @@ namespace E1UCApp
 
             if (sender is PictureBox)
             {
-                PictureBox box = new PictureBox();
-                box = (PictureBox)sender;
+                PictureBox box = (PictureBox)sender;
                 Pen monPen = new Pen(Color.Red, 1);
                 Graphics g = box.CreateGraphics();
 
@@ -193,8 +188,7 @@ namespace E1UCApp
 
             if (sender is PictureBox)
             {
-                PictureBox box = new PictureBox();
-                box = (PictureBox)sender;
+                PictureBox box = (PictureBox)sender;
 
                 Graphics g = box.CreateGraphics();
 
@@ -316,7 +310,7 @@ namespace E1UCApp
             MessageBox.Show("Incorrect Format");
         }
         //Run as thread in background
-        private void checkFIFO(nint HandleControl, nint HandleData)
+        private void checkFIFO(IntPtr HandleControl, IntPtr HandleData)
         {
             E1UC_API.USB_XFIFO USB_xFIFObits = new E1UC_API.USB_XFIFO();
 
@@ -443,13 +437,6 @@ namespace E1UCApp
         {
             pbReplayStart.Enabled = false;
             pbReplayEnd.Enabled = false;
-            int uc = 0;
-            string f1 = tbReplayFilePath.Text;
-            nint hcontrol = new nint();
-            // HandleControl is indexed by device, and replay always uses device 0.
-            if (this.HandleControl != null) hcontrol = this.HandleControl[uc];
-
-
 
             //using raw files
             if (cbReplayRawFile.Checked && cbReplayEnableFile2.Checked && cbReplayEnableFile3.Checked && cbReplayEnableFile4.Checked)
@@ -583,7 +570,7 @@ namespace E1UCApp
         /// <summary>
         /// function to replay from a a regular file
         /// </summary>
-        public void readFile(nint HandleControl, nint Handledata, string FileLocation)
+        public void readFile(IntPtr HandleControl, IntPtr Handledata, string FileLocation)
         {
             //byte holder for streams 1-4
             byte s = 0;
@@ -624,7 +611,7 @@ namespace E1UCApp
                         long numBytesRead = 0;
                         // One enqueue never carries more than 65280 bytes; a short last read
                         // enqueues only the bytes read.
-                        int byteInMegabytes = 65280; //can only handle 65280 bytyes
+                        int pageBytes = FileDetails.bufferLength; //can only handle 65280 bytes
                         long pageCount = 0;
                         //have to move the stream if the starting position isnt 0
 
@@ -632,7 +619,7 @@ namespace E1UCApp
 
                         while (numBytesToRead > 0)
                         {
-                            byte[] send_data = new byte[byteInMegabytes];
+                            byte[] send_data = new byte[pageBytes];
 
                             // Clearing bReading from the UI ends the send loop after the current
                             // page; the queue is then cleared so queued data is not played.
@@ -643,12 +630,12 @@ namespace E1UCApp
 
                             int n = 0;
 
-                            n = fsSource.Read(send_data, 0, byteInMegabytes);
+                            n = fsSource.Read(send_data, 0, pageBytes);
                             if (n == 0)
                             {
                                 break;
                             }
-                            if (n < byteInMegabytes)
+                            if (n < pageBytes)
                                 Array.Resize(ref send_data, n);
 
                             uint enqueueResult = 9999;
@@ -730,7 +717,7 @@ namespace E1UCApp
 
         }
 
-        public void readRawFile(nint HandleControl, nint Handledata, string FileLocation)
+        public void readRawFile(IntPtr HandleControl, IntPtr Handledata, string FileLocation)
         {
             E1UC_API.USB_XFIFO USB_xFIFObits = new E1UC_API.USB_XFIFO();
             // Both FIFOs are reset and their error flags cleared before a raw replay so leftover
@@ -775,10 +762,10 @@ namespace E1UCApp
 
                         long pageCount = 0;
                         int rawHeaderInFile = 32;
-                        int byteInMegabytes = 65280; //can only handle 65280 bytyes
+                        int pageBytes = FileDetails.bufferLength; //can only handle 65280 bytes
                         // 52224 is 65280 * 32 / 40: the raw bytes that fill one full page once
                         // each 32-byte block is given its 8-byte header.
-                        int byteInMegabytesApce = 52224;
+                        int rawPageBytes = 52224;
                         //have to move the stream if the starting position isnt 0
                         if (FileOne.HeaderSize == 1024)
                         {
@@ -796,7 +783,7 @@ namespace E1UCApp
                             byte[] send_data;
                             // Only a remainder below one page of raw bytes (52224) is a tail, so the
                             // tail buffer is never larger than a full page.
-                            if (numBytesToRead  < byteInMegabytesApce)
+                            if (numBytesToRead  < rawPageBytes)
                             {
                                 // For a short tail, every whole 32 raw bytes need 40 bytes once the
                                 // header is added; e.g. 3200 raw bytes give 4000 bytes and 100
@@ -806,8 +793,8 @@ namespace E1UCApp
                             }
                             else 
                             {
-                                raw_data = new byte[byteInMegabytesApce];
-                                send_data = new byte[byteInMegabytes];
+                                raw_data = new byte[rawPageBytes];
+                                send_data = new byte[pageBytes];
                             }
 
                             if (!bReading)
@@ -817,10 +804,10 @@ namespace E1UCApp
 
 
                             int n = 0;
-                            if (numBytesToRead < byteInMegabytesApce)
+                            if (numBytesToRead < rawPageBytes)
                                 n = fsSource.Read(raw_data, 0, (int)numBytesToRead);
                             else
-                                n = fsSource.Read(raw_data, 0, byteInMegabytesApce);
+                                n = fsSource.Read(raw_data, 0, rawPageBytes);
                             //number of bytes read
                             
 

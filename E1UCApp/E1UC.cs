@@ -48,7 +48,7 @@ namespace E1UCApp
         //Handle to access buffer memory
         private IntPtr HandleData = IntPtr.Zero;
 
-        //Array of MATRIX_BUFs to store a copy of the current grooming settings
+        //Array of MATRIX_BUFs to store a copy of the current switching settings
         E1UC_DLL.E1UC_API.MATRIX_BUF[] struc_MatrixList = new E1UC_DLL.E1UC_API.MATRIX_BUF[4];
 
         //Event log
@@ -399,7 +399,7 @@ namespace E1UCApp
             this.Load += new EventHandler(Form1_Load);
             
             //Start Logging
-            myLog.FileLocation = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + @"\Log";
+            myLog.FileLocation = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\Log";
             myLog.FileName = "eventLog.txt";
 
             // Rights are granted only when the Log folder already exists (the build creates it),
@@ -434,7 +434,7 @@ namespace E1UCApp
             // The app cannot run without a unit. The loop repeats the device search until at least
             // one is found; choosing Cancel exits the process with code 1.
             errorID = myAPI.createListE1UCDevice();
-            if ((int)myAPI.E1UC.Count == 0)
+            if (myAPI.E1UC.Count == 0)
             {
                 
                 do
@@ -448,7 +448,7 @@ namespace E1UCApp
                     {
                         System.Environment.Exit(1);
                     }
-                } while ((int)myAPI.E1UC.Count == 0);
+                } while (myAPI.E1UC.Count == 0);
             }
             else myLog.RecordMessage("createListEventSuccess", FileLog.MessageType.Informational);
             ConvertToHex myHexConverter = new ConvertToHex();
@@ -499,7 +499,7 @@ namespace E1UCApp
                 myLog.RecordMessage(e, Log.MessageType.Failure);
             }
             // read settings from my Settings file:
-            if (!System.IO.File.Exists(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + @"\Log\" + @"applicationsettings.xml"))
+            if (!System.IO.File.Exists(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\Log\" + @"applicationsettings.xml"))
             {
                 //write it
                 writeXMLFile();

@@ -292,7 +292,7 @@ public class rawHeaders
 
 };
 #endregion
-#region .
+#region FileDetails
 
 /// <summary>
 /// Classifies a file as "1UC", "E1" or "R2D" and fills in the stream list, stream bit mask, byte
@@ -671,11 +671,11 @@ public class FileDetails
 	{
 		// The offset is the nearest whole multiple of 65280, bufferLength. A zero start returns
 		// HeaderSize instead.
-		long byteratio = Convert.ToInt64(beginningTime.TotalSeconds * 320012.5333 * totalStreams % 65280);
-		long multiplier = (long)(beginningTime.TotalSeconds * 320012.5333 * totalStreams / 65280);
+		long byteratio = Convert.ToInt64(beginningTime.TotalSeconds * 320012.5333 * totalStreams % bufferLength);
+		long multiplier = (long)(beginningTime.TotalSeconds * 320012.5333 * totalStreams / bufferLength);
 		if (byteratio >= 32640)
 			multiplier = multiplier + 1;
-		long finalbyte = 65280 * multiplier;
+		long finalbyte = bufferLength * multiplier;
 
 		if (beginningTime.Equals(new TimeSpan(0)))
 			return HeaderSize;
@@ -685,11 +685,11 @@ public class FileDetails
 
 	public long ReturnEndByte()
 	{
-		long byteratio = Convert.ToInt64(endTime.TotalSeconds * 320012.5333 * totalStreams % 65280);
-		long multiplier = (long)(endTime.TotalSeconds * 320012.5333 * totalStreams / 65280);
+		long byteratio = Convert.ToInt64(endTime.TotalSeconds * 320012.5333 * totalStreams % bufferLength);
+		long multiplier = (long)(endTime.TotalSeconds * 320012.5333 * totalStreams / bufferLength);
 		if (byteratio >= 32640)
 			multiplier = multiplier + 1;
-		long finalbyte = 65280 * multiplier;
+		long finalbyte = bufferLength * multiplier;
 
 		// At the full duration this returns totalBytes itself rather than a buffer multiple.
 		if (endTime.Equals(totalTime))

@@ -60,7 +60,7 @@ namespace E1UCApp
         public GroomSetup()
         {
             InitializeComponent();
-            myLog.FileLocation = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location.ToString()) + @"\Log";
+            myLog.FileLocation = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\Log";
             myLog.FileName = "eventLog.txt";
         }
 
@@ -322,8 +322,7 @@ namespace E1UCApp
                 // Setting Capture to false lets the later MouseEnter, MouseLeave and MouseUp
                 // events go to whichever box is under the pointer, rather than to the box that was
                 // pressed.
-                PictureBox tempPictureBox = new PictureBox();
-                tempPictureBox = (PictureBox)sender;
+                PictureBox tempPictureBox = (PictureBox)sender;
                 // The source port and timeslot must be recorded before the drop, because addtolist
                 // reads them on MouseUp.
                 setpickup(sender);
@@ -359,8 +358,7 @@ namespace E1UCApp
                 // The model is updated only when the sender is one of the output boxes. A release
                 // anywhere else leaves it unchanged.
                 addtolist(sender);
-                PictureBox tempPictureBox = new PictureBox();
-                tempPictureBox = (PictureBox)sender; ;
+                PictureBox tempPictureBox = (PictureBox)sender;
 
                 if (tempPictureBox.AccessibleDescription == "Drop Off")
                 {
@@ -416,8 +414,7 @@ namespace E1UCApp
             if (bMouseDown == false) return;
             if (sender is PictureBox)
             {
-                PictureBox tempPictureBox = new PictureBox();
-                tempPictureBox = (PictureBox)sender;
+                PictureBox tempPictureBox = (PictureBox)sender;
                 sImage.StoreImage = tempPictureBox.Image;
                 sImage.StoreColor = tempPictureBox.BackColor;
                 tempPictureBox.Image = sImage.TransportImage;
@@ -438,8 +435,7 @@ namespace E1UCApp
             if (bMouseDown == false) return;
             if (sender is PictureBox)
             {
-                PictureBox tempPictureBox = new PictureBox();
-                tempPictureBox = (PictureBox)sender;
+                PictureBox tempPictureBox = (PictureBox)sender;
        
                     tempPictureBox.Image = sImage.StoreImage;
                     tempPictureBox.BackColor = sImage.StoreColor;
@@ -457,8 +453,7 @@ namespace E1UCApp
             if (bMouseDown == true) return;
             if (sender is PictureBox)
             {
-                PictureBox tempPictureBox = new PictureBox();
-                tempPictureBox = (PictureBox)sender;
+                PictureBox tempPictureBox = (PictureBox)sender;
                 Pen p = new Pen(Color.Red, 1);
                 Graphics g = tempPictureBox.CreateGraphics();                
                 g.DrawLine(p, 0, 0, 0, tempPictureBox.Height);
@@ -478,8 +473,7 @@ namespace E1UCApp
             if (bMouseDown == true) return;
             if (sender is PictureBox)
             {
-                PictureBox tempPictureBox = new PictureBox();
-                tempPictureBox = (PictureBox)sender;
+                PictureBox tempPictureBox = (PictureBox)sender;
                 Graphics g = tempPictureBox.CreateGraphics();
                 g.Clear(Color.White);
                 g.Dispose();
@@ -499,8 +493,7 @@ namespace E1UCApp
           
             // The groom object is passed to DataObject listeners as the event payload. This needs
             // the form to have been built with the DataObject constructor.
-            object sender2 = thisGroomClass;
-            DataObjectEventArgs e2 = new DataObjectEventArgs(sender2);
+            DataObjectEventArgs e2 = new DataObjectEventArgs(thisGroomClass);
             da.InvokeUpdated(this, e2);
            
             this.Close();
@@ -755,7 +748,7 @@ namespace E1UCApp
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.DefaultExt = ".xml";
             // The dialog starts in a "Grooming Settings" folder next to the executable.
-            ofd.InitialDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location.ToString()) + "\\Grooming Settings";
+            ofd.InitialDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Grooming Settings";
             if (ofd.ShowDialog() == DialogResult.Cancel)
                 return;
 
@@ -800,12 +793,12 @@ namespace E1UCApp
         {
             myLog.RecordMessage("Saving Settings", Log.MessageType.Informational);
             SaveFileDialog sfd = new SaveFileDialog();
-            sfd.InitialDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location.ToString()) + "\\Grooming Settings";
+            sfd.InitialDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Grooming Settings";
             sfd.AddExtension = true;
             sfd.DefaultExt = ".xml";
             if (sfd.ShowDialog() == DialogResult.Cancel)
                 return;
-            string filename = sfd.FileName.ToString();
+            string filename = sfd.FileName;
             using (XmlWriter writer = XmlWriter.Create(filename))
             {
                 writer.WriteStartDocument();

@@ -303,12 +303,12 @@ namespace E1UCApp
         public Preferences()
         {
             InitializeComponent();
-            myLog.FileLocation = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + @"\Log";
+            myLog.FileLocation = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\Log";
             myLog.FileName = "eventLog.txt";
         }
 
         // Receive the current settings.
-        public void receiveData(List<Color> colours, List<String> names, String serialnumber, int thresh, bool not)
+        public void receiveData(List<Color> colours, List<String> names, String serialnumber, int thresh, bool notify)
         {
             // The lists are kept by reference, so each colour or name edit reaches the caller's
             // lists as soon as it is made, whether the dialog is later saved or cancelled.
@@ -316,7 +316,7 @@ namespace E1UCApp
             portNames = names;
             serialNumber = serialnumber;
             threshold = thresh;
-            notifier = not;
+            notifier = notify;
         }
 
         // Setup the active ports and preload the current settings.
@@ -407,7 +407,7 @@ namespace E1UCApp
 
             // The file sits in Log beside the executing assembly; Load throws if it is missing or not
             // well-formed.
-            xdoc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\Log\\applicationsettings.xml");
+            xdoc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\applicationsettings.xml");
             XmlNode root = xdoc.DocumentElement;
             // Expected shape is root, then one element per device holding SerialNumber, Colours,
             // PortNames and Lowtide, in that order.
@@ -420,7 +420,7 @@ namespace E1UCApp
                         // Remove(15) keeps the first 15 characters of the whole entry's text.
                         // These equal the serial only when SerialNumber comes first and is 15
                         // characters long, and an entry with under 15 characters of text throws.
-                        if (child.InnerText.Remove(15).Equals(serialNumber.ToString()))
+                        if (child.InnerText.Remove(15).Equals(serialNumber))
                         {
                             overwrite = true;
                         }
@@ -501,7 +501,7 @@ namespace E1UCApp
                     }
                 }
             }
-            xdoc.Save(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()) + "\\Log\\applicationsettings.xml");
+            xdoc.Save(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\applicationsettings.xml");
             myLog.RecordMessage("Success", Log.MessageType.Informational);
         }
         // Close the Preferences form.

@@ -23,7 +23,7 @@ namespace E1UCApp
 		}
 
 		public delegate void passGroomData(IntPtr[] handle_Instance, GroomClass thisgroomclass, List<Color> portcolors, List<String> portnames);
-		public delegate void passPreferenceData(List<Color> colours, List<String> names, String serialnumber, Int32 thresh, Boolean not);
+		public delegate void passPreferenceData(List<Color> colours, List<String> names, String serialnumber, Int32 thresh, Boolean notify);
     }
 
 	/// <summary>

@@ -71,12 +71,12 @@ namespace E1UC.Tests
                 Assert.Equal(timed, App.Get<TextBox>(form, "tbCaptureFile").Text);
                 App.Get<TextBox>(form, "tbCaptureFile").Text = "";
                 App.Messages.Clear();
-                App.Call(form, "btnBeingCapture_Click", null, EventArgs.Empty);
+                App.Call(form, "btnBeginCapture_Click", null, EventArgs.Empty);
                 App.Pump(300);
                 Assert.Equal("Please choose a file to capture to", Assert.Single(App.Messages));
                 App.Get<TextBox>(form, "tbCaptureFile").Text = timed;
                 int ended = Output.Ended;
-                App.Call(form, "btnBeingCapture_Click", null, EventArgs.Empty);
+                App.Call(form, "btnBeginCapture_Click", null, EventArgs.Empty);
                 Assert.True(App.WaitFor(() => Output.Ended > ended, 10000));
                 Assert.Equal("00:00:00", App.Get<TextBox>(form, "tbdisplaydifference").Text);
                 Assert.Equal("00:00:03", App.Get<TextBox>(form, "tbCaptureTimeElapsed").Text);
@@ -84,7 +84,7 @@ namespace E1UC.Tests
                 App.Get<RadioButton>(form, "rbRecCont").Checked = true;
                 App.Get<TextBox>(form, "tbCaptureFile").Text = continuous;
                 ended = Output.Ended;
-                App.Call(form, "btnBeingCapture_Click", null, EventArgs.Empty);
+                App.Call(form, "btnBeginCapture_Click", null, EventArgs.Empty);
                 App.Pump(1000);
                 Assert.Equal(ended, Output.Ended);
                 App.Call(form, "btnStopCapture_Click", null, EventArgs.Empty);
