@@ -1,7 +1,7 @@
 /* Stand-in for the E1UC unit behind FTDI's libMPSSE.dll, ftd2xx.dll and ftcspi.dll (mapped to
  * this library by E1UC_DLL.dll.config). E1UC_BOARDS boards (default 1), each a stand-alone system
  * at card address 0: channel B (index 2k+1) carries the SPI register file, channel A (index 2k)
- * the bulk E1 records. Register map and data behaviour: shared/BOARD.md. */
+ * the bulk E1 records, with the register map that E1UC_DLL's Registers class decodes. */
 #include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
